@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class CameraShake : MonoBehaviour
+{
+	public Camera thisCamera;
+
+	private Matrix4x4 originalProjection;
+
+	private float t;
+
+	public CameraShake()
+	{
+	}
+
+	private void OnEnable()
+	{
+		this.t = 0f;
+	}
+
+	private void Start()
+	{
+		this.originalProjection = this.thisCamera.projectionMatrix;
+	}
+
+	private void Update()
+	{
+		this.t += Time.deltaTime;
+		if (this.t < 2f)
+		{
+			Matrix4x4 matrix4x4 = this.originalProjection;
+			matrix4x4.m12 = matrix4x4.m12 + Mathf.Sin(Time.time * 80f) * 0.05f;
+			this.thisCamera.projectionMatrix = matrix4x4;
+		}
+		if (this.t > 2f)
+		{
+			this.t = 0f;
+			base.enabled = false;
+			this.thisCamera.projectionMatrix = this.originalProjection;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+public class ExploControl : MonoBehaviour {
+
+	public ExplosionPart[] ambientEmitters;
+
+	public AudioClip exploClip;
+	// Use this for initialization
+	void Start () {
+		float longestTime = 0;
+		
+		if(exploClip)
+		{
+			UIManager.PlayMusic(exploClip);
+		}
+		for (int i = 0; i < ambientEmitters.Length; ++i){
+			StartCoroutine(InstantiateDelayed(ambientEmitters[i]));
+			
+			if(ambientEmitters[i].gameObject.particleEmitter)
+			{
+				longestTime = Mathf.Max(longestTime, ambientEmitters[i].delay + ambientEmitters[i].gameObject.particleEmitter.maxEnergy);
+			}
+		}
+
+		Destroy(gameObject, longestTime + 0.5f);
+	}
+	IEnumerator InstantiateDelayed(ExplosionPart go) 
+	{
+		yield return new WaitForSeconds(go.delay);
+		Instantiate(go.gameObject, transform.position + Vector3.up * go.yOffset, Quaternion.identity);
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class RayTest01 : MonoBehaviour
+{
+	public BulletAttribute att;
+
+	protected Transform thisTrans;
+
+	private Transform gameCameraTrans;
+
+	private RaycastHit hit;
+
+	private LayerMask layer;
+
+	public RayTest01()
+	{
+	}
+
+	private void Start()
+	{
+		this.thisTrans = base.transform;
+		this.gameCameraTrans = Camera.main.transform;
+		this.layer = (LayerMask)(1 << LayerMask.NameToLayer("Npc_Layer"));
+	}
+
+	private void Update()
+	{
+		if (Physics.Raycast(this.gameCameraTrans.position, this.thisTrans.position - this.gameCameraTrans.position, out this.hit, 100f, this.layer) && this.hit.collider.tag == "Npc_tag")
+		{
+			this.hit.collider.GetComponent<NpcApplyDamage>().ApplyDamage(this.att.damage);
+			this.att.DestroyObj();
+		}
+	}
+}
