@@ -46,6 +46,7 @@ public class Global:MonoBehaviour{
 	
 	private void Start() {
 		self = this;
+		LoadData();
 	}
 	
 	private void Update () {
@@ -61,16 +62,42 @@ public class Global:MonoBehaviour{
 	
 	//完成登录初始化的最终工作
 	private void SetGameData() {
+		normalUnlockLevel = gameData.normalUnlockLevel > 0 ? gameData.normalUnlockLevel : normalUnlockLevel;
+		hardUnlockLevel = gameData.hardUnlockLevel > 0 ? gameData.hardUnlockLevel : hardUnlockLevel;
+		if (gameData.tank == null) return;
+		PlayerManager.playerGoldNum = gameData.gold;
+		UIManager.tank = gameData.tank; UIManager.payOne = gameData.payOne; UIManager.tankGamePoint = gameData.tankGamePoint;
+		UIManager.BombNum = gameData.props[0]; UIManager.SkillNum = gameData.props[1]; UIManager.GodNum = gameData.props[2]; UIManager.CoinMagnetNum = gameData.props[3];
+		UIManager.doubleFireNum = gameData.props[4]; UIManager.superBombNum = gameData.props[5]; UIManager.thunderGodNum = gameData.props[6];
+		UIManager.thunderGodGiftBox = gameData.props[7]; UIManager.redStormGiftBox = gameData.props[8];
+		for (int i = 0; i < 3; i++) {
+			int[] l = gameData.levels[i];
+			PlayerManager.PlayerAttribute a = PlayerManager.playerAttribute[i];
+			a.weaponsLevel = l[0]; a.ArmorLevel = l[1]; a.moveSpeedLevel = l[2]; a.attackSpeedLevel = l[3]; a.turretSpeedLevel = l[4]; a.propsAdsorptionLevel = l[5];
+		}
 	}
 	
 	//获取目标数据
 	private void SetSaveData() {
+		gameData.normalUnlockLevel = normalUnlockLevel; gameData.hardUnlockLevel = hardUnlockLevel;
+		gameData.gold = PlayerManager.playerGoldNum;
+		gameData.tank = UIManager.tank; gameData.payOne = UIManager.payOne; gameData.tankGamePoint = UIManager.tankGamePoint;
+		gameData.props = new int[] { UIManager.BombNum, UIManager.SkillNum, UIManager.GodNum, UIManager.CoinMagnetNum, UIManager.doubleFireNum,
+			UIManager.superBombNum, UIManager.thunderGodNum, UIManager.thunderGodGiftBox, UIManager.redStormGiftBox };
+		gameData.levels = new int[3][];
+		for (int i = 0; i < 3; i++) {
+			PlayerManager.PlayerAttribute a = PlayerManager.playerAttribute[i];
+			gameData.levels[i] = new int[] { a.weaponsLevel, a.ArmorLevel, a.moveSpeedLevel, a.attackSpeedLevel, a.turretSpeedLevel, a.propsAdsorptionLevel };
+		}
 	}
 	
 	//加载本地化文件
 	public void LoadData() {
 		//路径是否存在文件
 		if (File.Exists(Application.persistentDataPath + "//saveData.xml")) {
+			ParsingSaveData(out gameData, Application.persistentDataPath + "//saveData.xml");
+		} else {
+			gameData.SetBaseData();
 		}
 		SetGameData();
 	}
@@ -224,7 +251,10 @@ public class SaveData{
 	//困难的解锁等级
 	public int hardUnlockLevel;
 	//首次登陆游戏日期
-	DateTime createFileTime = new DateTime();
+	public DateTime createFileTime = new DateTime();
+	public int gold, tankGamePoint;
+	public int[] tank, payOne, props;
+	public int[][] levels;
 	public SaveData() {
 	}
 	//基础数据

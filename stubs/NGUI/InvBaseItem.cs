@@ -1,0 +1,15 @@
+// Replacement for NGUI's inventory example InvBaseItem: an item kind (slot, level range, attached prefab).
+using UnityEngine;
+
+[System.Serializable]
+public class InvBaseItem
+{
+    public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket, _LastDoNotUse }
+
+    public int id16;
+    public string name;
+    public Slot slot = Slot.None;
+    public int minItemLevel = 1;
+    public int maxItemLevel = 50;
+    public GameObject attachment;
+}

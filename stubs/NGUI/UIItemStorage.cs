@@ -1,0 +1,30 @@
+// Replacement for NGUI's inventory example UIItemStorage: a fixed number of item places by index.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIItemStorage : MonoBehaviour
+{
+    public int maxItemCount = 8;
+
+    List<InvGameItem> mItems;
+
+    public List<InvGameItem> items
+    {
+        get
+        {
+            if (mItems == null) mItems = new List<InvGameItem>();
+            while (mItems.Count < maxItemCount) mItems.Add(null);
+            return mItems;
+        }
+    }
+
+    public InvGameItem GetItem(int slot) { return slot >= 0 && slot < items.Count ? mItems[slot] : null; }
+
+    public InvGameItem Replace(int slot, InvGameItem item)
+    {
+        if (slot < 0 || slot >= maxItemCount) return item;
+        InvGameItem prev = items[slot];
+        mItems[slot] = item;
+        return prev;
+    }
+}
