@@ -41,7 +41,6 @@ public abstract class UITweener : MonoBehaviour
         mFactor += (duration > 0f ? dt / duration : 1f) * mDir;
         bool done = mDir > 0 ? mFactor >= 0.99999f : mFactor <= 0.00001f;
         if (done) mFactor = mDir > 0 ? 1f : 0f;
-        mFactor = Mathf.Clamp01(mFactor);
         OnUpdate(mFactor);
         if (!done) return;
         enabled = false;
