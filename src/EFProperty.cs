@@ -612,6 +612,7 @@ public class EFProperty :F_BASE_OBJ, EFSerialize<EFProperty>
                continue;
             //
             it.Value.data.DeepCopyToNew<F_TYPE_BASE>(out cloned_data);
+            if (cloned_data != null) cloned_data.data_type = it.Value.data.data_type;
             other.SetValue_Orig<F_TYPE_BASE>(it.Value.key, cloned_data);
         }
     }

@@ -130,7 +130,7 @@ public class FAccess_Loader
 										int res = Convert.ToInt32 (t_temp_strs [t_index]);
 										t_p.SetValue<int> (t_names [t_index], res);
 									} else if (type == "long") {
-										Int64 res = Convert.ToInt32 (t_temp_strs [t_index]);
+										Int64 res = Convert.ToInt64 (t_temp_strs [t_index]);
 										t_p.SetValue<Int64> (t_names [t_index], res);
 									} else if (type == "long2") {
 										Int64 res = Convert.ToInt32 (t_temp_strs [t_index]);
@@ -185,7 +185,7 @@ public class FAccess_Loader
 										List<Int64> t_ftemp = new List<Int64> ();
 										foreach (string ts in t_strs) {
 											if (ts.Length > 0 && ts != "none") {
-												t_ftemp.Add (Convert.ToInt32 (ts));
+												t_ftemp.Add (Convert.ToInt64 (ts));
 											}
 										}
 										
@@ -335,7 +335,7 @@ public class FAccess_Loader
 										int res = Convert.ToInt32 (t_temp_strs [t_index]);
 										pool.SetValue<int> (t_names [t_index], res);
 									} else if (type == "long") {
-										Int64 res = Convert.ToInt32 (t_temp_strs [t_index]);
+										Int64 res = Convert.ToInt64 (t_temp_strs [t_index]);
 										pool.SetValue<Int64> (t_names [t_index], res);
 									} else if (type == "long2") {
 										Int64 res = Convert.ToInt32 (t_temp_strs [t_index]);
@@ -366,7 +366,7 @@ public class FAccess_Loader
 										List<Int64> t_ftemp = new List<Int64> ();
 										foreach (string ts in t_strs) {
 											if (ts.Length > 0 && ts != "none") {
-												t_ftemp.Add (Convert.ToInt32 (ts));
+												t_ftemp.Add (Convert.ToInt64 (ts));
 											}
 										}
 										List<Int64> t_fstrs = t_ftemp;
@@ -444,7 +444,9 @@ public class FAccess_Loader
 			XECell.AppendChild (XEData);
 			
 			//datapool属性类型的条件分支
-			if (typekv.Value.data == "System.Int64") {
+			if (typekv.Value.data == "System.Int32") {
+				XEData.InnerText = "int";
+			} else if (typekv.Value.data == "System.Int64") {
 				XEData.InnerText = "long";
 			} else if (typekv.Value.data == "System.Single") {
 				XEData.InnerText = "float";
@@ -485,7 +487,9 @@ public class FAccess_Loader
 			XECell.AppendChild (XEData);
 			
 			//datapool值的条件分支
-			if (typekv.Value.data == "System.Int64") {
+			if (typekv.Value.data == "System.Int32") {
+				XEData.InnerText = pool.GetValue<int> (typekv.Value.key).ToString ();
+			} else if (typekv.Value.data == "System.Int64") {
 				Int64 t_value = pool.GetValue<Int64> (typekv.Value.key);
 				XEData.InnerText = t_value.ToString ();
 			} else if (typekv.Value.data == "System.Single") {

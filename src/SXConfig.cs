@@ -106,7 +106,7 @@ public class F_TYPE_T<T> : F_TYPE<T> where T : struct
     public override string TypeString() { return "F_TYPE_T." + typeof(T).ToString(); }
 	protected override F_BASE_OBJ Clone()
 	{
-		F_TYPE_T<T> t = new F_TYPE_T<T>();
+		F_TYPE_T<T> t = new F_TYPE_T<T>(data);
 		t.empty = false;
 		return t;
 	}
