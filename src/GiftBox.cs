@@ -204,48 +204,12 @@ public class GiftBox : MonoBehaviour
     {
         switch (selectProp)
         {
-            case 1:
-                UIManager.CoinMagnetNum += 5;
-                UIManager.doubleFireNum += 5;
-                UIManager.superBombNum += 5;
-                UIManager.thunderGodNum += 2;
-                PlayerManager.AddGold(10000);
-                break;
-
-            case 2:
-                UIManager.CoinMagnetNum += 10;
-                UIManager.doubleFireNum += 10;
-                UIManager.superBombNum += 10;
-                UIManager.thunderGodNum += 5;
-                PlayerManager.AddGold(30000);
-                break;
-
-            case 3:
-                UIManager.CoinMagnetNum += 15;
-                UIManager.doubleFireNum += 10;
-                UIManager.superBombNum += 10;
-                UIManager.thunderGodNum += 5;
-                PlayerManager.AddGold(50000);
-                break;
-
             case 4:
-                UIManager.CoinMagnetNum += 10;
-                UIManager.doubleFireNum += 5;
-                UIManager.superBombNum += 5;
-                PlayerManager.AddGold(50000);
-                UIManager.tank[1] = 1;
-                UIManager.thunderGodGiftBox = 1;
                 ShowDisposableGiftBox();
                 SetSelectPropHighLight();
                 break;
 
             case 5:
-                UIManager.CoinMagnetNum += 15;
-                UIManager.doubleFireNum += 10;
-                UIManager.superBombNum += 10;
-                PlayerManager.AddGold(80000);
-                UIManager.tank[2] = 1;
-                UIManager.redStormGiftBox = 1;
                 ShowDisposableGiftBox();
                 SetSelectPropHighLight();
                 break;

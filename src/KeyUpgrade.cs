@@ -114,26 +114,36 @@ public class KeyUpgrade : MonoBehaviour
             case "Upgrade_BG01":
                 if (PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsLevel < 10)
                 {
+                    UIManager.onceUpgradeMaxType = 1;
+                    MMSDK.Buy(12, gameObject);
                 }
                 break;
             case "Upgrade_BG02":
                 if (PlayerManager.playerAttribute[PlayerManager.currentTank].ArmorLevel < 10)
                 {
+                    UIManager.onceUpgradeMaxType = 2;
+                    MMSDK.Buy(12, gameObject);
                 }
                 break;
             case "Upgrade_BG03":
                 if (PlayerManager.playerAttribute[PlayerManager.currentTank].moveSpeedLevel < 10)
                 {
+                    UIManager.onceUpgradeMaxType = 3;
+                    MMSDK.Buy(12, gameObject);
                 }
                 break;
             case "Upgrade_BG04":
                 if (PlayerManager.playerAttribute[PlayerManager.currentTank].attackSpeedLevel < 10)
                 {
+                    UIManager.onceUpgradeMaxType = 4;
+                    MMSDK.Buy(12, gameObject);
                 }
                 break;
             case "Upgrade_BG05":
                 if (PlayerManager.playerAttribute[PlayerManager.currentTank].turretSpeedLevel < 10)
                 {
+                    UIManager.onceUpgradeMaxType = 5;
+                    MMSDK.Buy(12, gameObject);
                 }
                 break;
         }

@@ -28,7 +28,7 @@ public class Resurrection : MonoBehaviour {
     /// 复活图片闪烁
     /// </summary>
     void AddSpriteFlash() {
-        addTime += Time.deltaTime;
+        addTime += Time.unscaledDeltaTime;
         if (addTime > 0.3f) {
             addTime = 0;
             changeAdd = !changeAdd;

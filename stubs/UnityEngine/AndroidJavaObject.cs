@@ -22,6 +22,11 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) { Log("Call", methodName, args); return default(T); }
         public void CallStatic(string methodName, params object[] args) { Log("CallStatic", methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Log("CallStatic", methodName, args); return default(T); }
-        public T GetStatic<T>(string fieldName) { Log("GetStatic", fieldName, new object[0]); return default(T); }
+        // A static object field (the activity) is a live object on the phone: it answers as a bridge object.
+        public T GetStatic<T>(string fieldName)
+        {
+            Log("GetStatic", fieldName, new object[0]);
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T);
+        }
     }
 }
