@@ -102,6 +102,10 @@ public static class GameScene
                 move.AddOnFinished(root, "ShuffleCardOver");
                 move.AddOnFinished(root, "DealCardOver");
             }
+            foreach (string hidden in new[] { "rewardCardRoot", "showPushBuyRoot", "buyAllTipsRoot", "totalRewardInfo", "selectCardFlash" })
+            {
+                ((GameObject)type.GetField(hidden).GetValue(root.GetComponent(type))).SetActive(false);   // shown as the game goes on
+            }
         }
         for (int i = 1; type == typeof(Levels) && i <= 3; i++)
         {

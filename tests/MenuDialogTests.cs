@@ -194,7 +194,6 @@ public class MenuDialogTests : TestBase
     public void FlopCardRunsToTheClickPaysTheCardTurnsAllAndCloses()
     {
         var card = Open<FlopCard>();
-        card.rewardCardRoot.SetActive(false);   // hidden in the screen's prefab
         Engine.Run(5f);
         Assert.All(card.cardBackList, b => Assert.True(b.activeSelf));
         Click(card, "ClickCardAction", "Card3");
