@@ -62,6 +62,7 @@ public class LangSwitcher : MonoBehaviour {
 			label.font = currentFont;
 			label.text = currentName;
 		}
+		if(currentTrans != null) transform.position = currentTrans.position;
 	}
 	
 }

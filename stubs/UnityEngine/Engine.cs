@@ -37,7 +37,6 @@ namespace UnityEngine
         public static void Step(float seconds)
         {
             Time.Advance(seconds);
-            Physics.Simulate();
             var objects = scene.ToList();
             ForEachBehaviour(objects, c =>
             {
@@ -46,6 +45,7 @@ namespace UnityEngine
                 var routine = Call(c, "Start", null, out bool found) as IEnumerator;
                 if (routine != null) StartCoroutine((MonoBehaviour)c, routine, null);
             });
+            Physics.Simulate(); // after Start, as the engine's physics step follows initialisation
             ForEachBehaviour(objects, c => { if (c.started) Call(c, "Update", null, out bool found); });
             foreach (var co in coroutines.ToList())
             {
@@ -57,7 +57,6 @@ namespace UnityEngine
             {
                 if (!timers.Contains(t) || Time.time < t.due) continue;
                 if (!t.owner) { timers.Remove(t); continue; }
-                if (!t.owner.gameObject.activeInHierarchy) continue;
                 if (t.repeat < 0f) timers.Remove(t); else t.due = Math.Max(t.due + t.repeat, Time.time + 1e-6f);
                 Call(t.owner, t.name, null, out bool found);
             }
@@ -224,7 +223,8 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
-        // Invoke timers, on the scaled clock.
+        // Invoke timers, on the scaled clock; they fire on inactive objects too (only CancelInvoke or
+        // destruction stops them).
         internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
         {
             timers.Add(new Timer { owner = owner, name = name, due = Time.time + time, repeat = repeat });
