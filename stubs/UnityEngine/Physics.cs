@@ -100,6 +100,8 @@ namespace UnityEngine
             contacts = now;
             foreach (var p in old) if (!now.ContainsKey(p.Key)) Send(p.Value, "OnTriggerExit");
             foreach (var p in now) if (!old.ContainsKey(p.Key)) Send(p.Value, "OnTriggerEnter");
+            // A box that left during the messages (a pooled bullet) meets its pairs anew when back.
+            foreach (var key in new List<long>(now.Keys)) if (!Live(now[key][0]) || !Live(now[key][1])) now.Remove(key);
         }
 
         static void Send(BoxCollider[] pair, string message)
