@@ -5,17 +5,6 @@ using Xunit;
 
 public class EffectVisualTests : TestBase
 {
-    // A scene object: its fields wired before it wakes.
-    static T Make<T>(string name, Action<T> wire = null) where T : Component
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        var c = go.AddComponent<T>();
-        wire?.Invoke(c);
-        go.SetActive(true);
-        return c;
-    }
-
     [Fact]
     public void ExplosionPlaysItsSoundSpawnsPartsAfterTheirDelaysAndGoesAfterTheLongest()
     {

@@ -4,18 +4,6 @@ using Xunit;
 
 public class EffectWidgetTests : TestBase
 {
-    // A scene object: its fields wired before it wakes, under an optional parent.
-    static T Make<T>(string name, Action<T> wire = null, Component parent = null) where T : Component
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        if (parent) go.transform.parent = parent.transform;
-        var c = go.AddComponent<T>();
-        wire?.Invoke(c);
-        go.SetActive(true);
-        return c;
-    }
-
     [Fact]
     public void LevelTilesShowTheirDataAndReportTheChosenTile()
     {

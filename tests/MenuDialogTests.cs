@@ -5,20 +5,8 @@ using Xunit;
 using S = UIManager.UIState;
 
 // Issue 4, jobs 5-14: the pay, gift, push, points, resurrection, reward, card and information screens.
-public class MenuDialogTests : TestBase
+public class MenuDialogTests : MenuTestBase
 {
-    UIManager ui;
-
-    T Open<T>(params S[] path) where T : Component
-    {
-        if (ui == null) { ui = GameScene.Build(); Engine.Step(0.02f); }
-        foreach (var s in path) ui.UpdateMenu(s);
-        if (Object.FindObjectOfType<T>() == null) GameScene.Open(typeof(T).Name);
-        Engine.Run(1.1f);
-        return Object.FindObjectOfType<T>();
-    }
-
-    static bool Asked(int product) { return Engine.Log.Contains("Android CallStatic com.galtatia.SDK.Pay(" + product + ")"); }
     bool Saved() { return File.Exists(Path.Combine(saveFolder, "saveData.xml")); }
 
     [Fact]

@@ -5,20 +5,8 @@ using S = UIManager.UIState;
 
 // Issue 4, job 15: purchases go to the phone's payment SDK and stay unpaid; a purchase that test
 // code marks paid (the SDK's success callback, IAPSucceed) grants what its product names.
-public class MenuPurchaseTests : TestBase
+public class MenuPurchaseTests : MenuTestBase
 {
-    UIManager ui;
-
-    T Open<T>(params S[] path) where T : Component
-    {
-        if (ui == null) { ui = GameScene.Build(); Engine.Step(0.02f); }
-        foreach (var s in path) ui.UpdateMenu(s);
-        if (Object.FindObjectOfType<T>() == null) GameScene.Open(typeof(T).Name);
-        Engine.Run(1.1f);
-        return Object.FindObjectOfType<T>();
-    }
-
-    static bool Asked(int product) { return Engine.Log.Contains("Android CallStatic com.galtatia.SDK.Pay(" + product + ")"); }
     static void Paid() { GameObject.Find("UIManager").SendMessage("IAPSucceed", "0"); }
 
     [Fact]

@@ -3,21 +3,9 @@ using Xunit;
 using S = UIManager.UIState;
 
 // Issue 4, jobs 1-4: the shop, the level shop, the tank upgrade screen and the one-key upgrade dialog.
-public class MenuShopTests : TestBase
+public class MenuShopTests : MenuTestBase
 {
-    UIManager ui;
-
-    T Open<T>(params S[] path) where T : Component
-    {
-        if (ui == null) { ui = GameScene.Build(); Engine.Step(0.02f); }
-        foreach (var s in path) ui.UpdateMenu(s);
-        if (Object.FindObjectOfType<T>() == null) GameScene.Open(typeof(T).Name);
-        Engine.Run(1.1f);
-        return Object.FindObjectOfType<T>();
-    }
-
     static PlayerManager.PlayerAttribute Tank(int i) { return PlayerManager.playerAttribute[i]; }
-    static bool Asked(int product) { return Engine.Log.Contains("Android CallStatic com.galtatia.SDK.Pay(" + product + ")"); }
     static bool Toast(string text) { return Engine.Log.Exists(l => l.EndsWith("SendToast(" + text + ")")); }
 
     [Fact]

@@ -55,6 +55,18 @@ public abstract class TestBase : IDisposable
 
     protected static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
+    // A scene object: its fields wired before it wakes, under an optional parent.
+    protected static T Make<T>(string name, Action<T> wire = null, Component parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        if (parent) go.transform.parent = parent.transform;
+        var c = go.AddComponent<T>();
+        wire?.Invoke(c);
+        go.SetActive(true);
+        return c;
+    }
+
     // What NGUI sends on a click: the message, with the pressed button's GameObject.
     protected static void Click(Component screen, string message, string button = "Button")
     {
