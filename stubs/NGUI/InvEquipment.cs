@@ -5,7 +5,6 @@ public class InvEquipment : MonoBehaviour
 {
     InvGameItem[] mItems;
 
-    public InvGameItem[] equippedItems { get { return mItems; } }
 
     public InvGameItem Equip(InvGameItem item)
     {

@@ -14,7 +14,6 @@ public class InvGameItem
 
     public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
 
-    public int baseItemID { get { return mBaseItemID; } }
 
     public InvBaseItem baseItem
     {

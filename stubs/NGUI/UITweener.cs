@@ -16,7 +16,6 @@ public abstract class UITweener : MonoBehaviour
     int mDir = 1;
     float mWait;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); OnUpdate(mFactor); } }
 
     public void AddOnFinished(GameObject target, string method)
     {
@@ -60,7 +59,6 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
 
-    public void PlayForward() { Play(true); }
 
     public void PlayReverse() { Play(false); }
 

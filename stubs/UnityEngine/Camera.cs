@@ -29,20 +29,9 @@ namespace UnityEngine
             get
             {
                 if (customProjection) return projection;
-                var m = new Matrix4x4();
-                float n = nearClipPlane, f = farClipPlane;
-                if (orthographic)
-                {
-                    m.m00 = 1 / (orthographicSize * aspect); m.m11 = 1 / orthographicSize;
-                    m.m22 = -2 / (f - n); m.m23 = -(f + n) / (f - n); m.m33 = 1;
-                }
-                else
-                {
-                    float cot = 1 / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
-                    m.m00 = cot / aspect; m.m11 = cot;
-                    m.m22 = -(f + n) / (f - n); m.m23 = -2 * f * n / (f - n); m.m32 = -1;
-                }
-                return m;
+                float h = orthographicSize, w = h * aspect;
+                return orthographic ? Matrix4x4.Ortho(-w, w, -h, h, nearClipPlane, farClipPlane)
+                    : Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
             }
             set { projection = value; customProjection = true; }
         }

@@ -43,6 +43,5 @@ namespace UnityEngine
             get { return enabledValue; }
             set { if (enabledValue != value) { enabledValue = value; Engine.EnabledChanged(this); } }
         }
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 }

@@ -1,15 +1,14 @@
 // Stand-in for Unity's Input: mouse and touches as the host sets them (the host also clears the
-// one-frame Down/Up flags and touch phases).
+// one-frame Up flags and touch phases).
 namespace UnityEngine
 {
     public static class Input
     {
         public static Vector3 mousePosition;
-        public static bool[] mouseButton = new bool[3], mouseButtonDown = new bool[3], mouseButtonUp = new bool[3];
+        public static bool[] mouseButton = new bool[3], mouseButtonUp = new bool[3];
         public static Touch[] touches = new Touch[0];
 
         public static bool GetMouseButton(int button) { return mouseButton[button]; }
-        public static bool GetMouseButtonDown(int button) { return mouseButtonDown[button]; }
         public static bool GetMouseButtonUp(int button) { return mouseButtonUp[button]; }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
@@ -17,7 +16,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             mousePosition = new Vector3(0, 0, 0);
-            mouseButton = new bool[3]; mouseButtonDown = new bool[3]; mouseButtonUp = new bool[3];
+            mouseButton = new bool[3]; mouseButtonUp = new bool[3];
             touches = new Touch[0];
         }
     }

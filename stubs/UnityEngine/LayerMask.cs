@@ -34,6 +34,5 @@ namespace UnityEngine
             foreach (var p in Names()) if (p.Value == layerName) return p.Key;
             return -1;
         }
-        public static string LayerToName(int layer) { return Names().TryGetValue(layer, out string n) ? n : ""; }
     }
 }

@@ -4,10 +4,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int currentSeed;
 
-        public static void InitState(int seed) { currentSeed = seed; rng = new System.Random(seed); }
-        public static int seed { get => currentSeed; set => InitState(value); }
+        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         // In 0..1, both ends included.
         public static float value => (float)(rng.Next(0x1000001) / (double)0x1000000);
