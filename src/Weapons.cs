@@ -8,7 +8,7 @@ public class Weapons : MonoBehaviour
 {
     public int damage;          // weaponsPercentage at the weapons level
     public int armor;           // armorPercentage at the armour level
-    public float fireInterval;  // seconds between shots: 0.5 at level 0, 0.025 less a level
+    public int attackSpeed;     // the attack speed level
 
     void Awake()
     {
@@ -36,6 +36,6 @@ public class Weapons : MonoBehaviour
 
     public void AttackSpeedChange()
     {
-        fireInterval = 0.5f - 0.025f * PlayerManager.playerAttribute[PlayerManager.currentTank].attackSpeedLevel;
+        attackSpeed = PlayerManager.playerAttribute[PlayerManager.currentTank].attackSpeedLevel;
     }
 }

@@ -88,9 +88,14 @@ public class MenuShopTests : MenuTestBase
         Engine.Run(1.1f);
         Assert.True(shop);
         NPCManager.guideState = 0;
+        PlayerManager.playerAttribute[0].weaponsLevel = 4;
+        PlayerManager.playerAttribute[0].ArmorLevel = 2;
+        PlayerManager.playerAttribute[0].attackSpeedLevel = 3;
         Click(shop, "ButtonMessage", "Return");
         Engine.Run(1.1f);
         Assert.False(shop);
+        var w = PlayerManager.WeaponsScript;
+        Assert.Equal((5, 2, 3), (w.damage, w.armor, w.attackSpeed));
         Assert.Equal(S.run, UIManager.uiState);
         Assert.Equal(UIManager.GameState.run, UIManager.gameState);
         Assert.NotNull(ui.currentMenu[(int)S.run].menu);
