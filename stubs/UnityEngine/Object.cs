@@ -98,7 +98,7 @@ namespace UnityEngine
         {
             for (; type != null && type != typeof(Object); type = type.BaseType)
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized) f.SetValue(to, CopyValue(f.GetValue(from), map));
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
         static object CopyValue(object v, Dictionary<object, object> map)
@@ -122,7 +122,7 @@ namespace UnityEngine
                 foreach (var e in list) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (type.IsSerializable && !type.IsValueType && type.Namespace == null)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && type.Namespace == null)
             {
                 var n = RuntimeHelpers.GetUninitializedObject(type);
                 map[v] = n;
