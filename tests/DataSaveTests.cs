@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,7 +17,7 @@ public class DataSaveTests : TestBase
     static void Restart()
     {
         Engine.Reset();
-        typeof(TestBase).GetMethod("ResetStatics", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        ResetStatics();
     }
 
     [Fact]

@@ -27,7 +27,7 @@ public abstract class TestBase : IDisposable
     // The game keeps its state in statics: each test starts from copies of their first values.
     static System.Collections.Generic.List<(FieldInfo field, object value)> initial;
 
-    static void ResetStatics()
+    protected static void ResetStatics()
     {
         if (initial == null)
             initial = typeof(UIManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
