@@ -72,6 +72,16 @@ public class CombatTests : TestBase
     static int Count(string name) { return Engine.Scene.Count(g => g.name == name + "(Clone)"); }
     static void Lose() { PlayerManager.ApplyNPCDamage(1000); }
 
+    // A steering enemy, inactive, with its left and right turning targets.
+    static NPCAI Ai()
+    {
+        var npc = Npc<NPC>("Npc");
+        var ai = npc.gameObject.AddComponent<NPCAI>();
+        ai.npc = npc;
+        ai.target = new[] { Child(npc.gameObject, "L", -5, 1).transform, Child(npc.gameObject, "R", 5, 1).transform };
+        return ai;
+    }
+
     // An enemy, inactive: tag, box, renderer, health with a normal and a boss pair of materials.
     static T Npc<T>(string name, int id = 0) where T : NPC
     {
@@ -152,10 +162,8 @@ public class CombatTests : TestBase
     public void NpcAiChasesOnYawTurnsAwayWhileFlaggedAndStopsClose()
     {
         Scene();
-        var npc = Npc<NPC>("Npc");
-        var ai = npc.gameObject.AddComponent<NPCAI>();
-        ai.npc = npc;
-        ai.target = new[] { Child(npc.gameObject, "L", -5, 1).transform, Child(npc.gameObject, "R", 5, 1).transform };
+        var ai = Ai();
+        var npc = ai.npc;
         var eye = Child(npc.gameObject, "Eye", -2, 2);
         eye.AddComponent<BoxCollider>().isTrigger = true;
         var sensor = eye.AddComponent<AITest>();
@@ -197,10 +205,8 @@ public class CombatTests : TestBase
     public void NpcAiFlagsPickTheSideFrontHitFirstAndStopWhenBoxedIn()
     {
         Scene();
-        var npc = Npc<NPC>("Npc");
-        var ai = npc.gameObject.AddComponent<NPCAI>();
-        ai.npc = npc;
-        ai.target = new[] { Child(npc.gameObject, "L", -5, 1).transform, Child(npc.gameObject, "R", 5, 1).transform };
+        var ai = Ai();
+        var npc = ai.npc;
         npc.gameObject.SetActive(true);
         player.transform.position = new Vector3(0, 0, 50);
         Engine.Step(0.02f);
