@@ -133,7 +133,7 @@ public class FAccess_Loader
 										Int64 res = Convert.ToInt64 (t_temp_strs [t_index]);
 										t_p.SetValue<Int64> (t_names [t_index], res);
 									} else if (type == "long2") {
-										Int64 res = Convert.ToInt32 (t_temp_strs [t_index]);
+										Int64 res = Convert.ToInt64 (t_temp_strs [t_index]);
 										F_BASE_OBJ t = new F_ATT_TYPE_T<Int64> (res, 0);
 										t_p.SetValue<F_ATT_TYPE_T<Int64>> (t_names [t_index], t);
 									} else if (type == "string") {
@@ -338,7 +338,7 @@ public class FAccess_Loader
 										Int64 res = Convert.ToInt64 (t_temp_strs [t_index]);
 										pool.SetValue<Int64> (t_names [t_index], res);
 									} else if (type == "long2") {
-										Int64 res = Convert.ToInt32 (t_temp_strs [t_index]);
+										Int64 res = Convert.ToInt64 (t_temp_strs [t_index]);
 										F_BASE_OBJ t = new F_ATT_TYPE_T<Int64> (res, 0);
 										pool.SetValue<F_ATT_TYPE_T<Int64>> (t_names [t_index], t);
 									} else if (type == "string") {

@@ -31,9 +31,9 @@ public class DataTableTests : TestBase
     {
         string dir = Path.Combine(saveFolder, "Resources"), old = Application.dataPath;
         Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "level.xml"), Book("ID|Name|Gold|Speed|Waves|Rates|Big|Tags",
-            "int|string|long|float|intvec|floatvec|longvec|strvec", "notes|||||||",
-            "7|a|5000000000|1.5|1;2|0.5;2|6000000000;1|x;none;y", "8|b|1|1||1|1|z", "9|a|2|0|3|1|1|w"));
+        File.WriteAllText(Path.Combine(dir, "level.xml"), Book("ID|Name|Gold|Speed|Waves|Rates|Big|Tags|Cap",
+            "int|string|long|float|intvec|floatvec|longvec|strvec|long2", "notes||||||||",
+            "7|a|5000000000|1.5|1;2|0.5;2|6000000000;1|x;none;y|7000000000", "8|b|1|1||1|1|z|1", "9|a|2|0|3|1|1|w|1"));
         Application.dataPath = saveFolder;
         FAccess_Data data;
         try { data = Add<DataManager>("DataManager").GetLevelData(); }
@@ -48,6 +48,7 @@ public class DataTableTests : TestBase
         Assert.Equal(new List<float> { 0.5f, 2 }, row.GetValue<List<float>>("Rates"));
         Assert.Equal(new List<long> { 6000000000L, 1 }, row.GetValue<List<long>>("Big"));
         Assert.Equal(new List<string> { "x", "y" }, row.GetValue<List<string>>("Tags"));
+        Assert.Equal(7000000000L, row.GetValue<F_ATT_TYPE_T<long>>("Cap").base_data);
         Assert.False(data.HasProperty(8));
         Assert.Equal(0L, data.GetAccessPropValue<long>(8, "Gold"));
         Assert.Equal(new List<int> { 7, 9 }, data.GetProperty("Name", "a"));
