@@ -73,7 +73,14 @@ public static class GameScene
     public static GameObject Open(string screen)
     {
         GameObject prefab;
-        return prefabs.TryGetValue(screen, out prefab) ? NGUITools.AddChild(UIManager.UIManagerScript.uiRoot, prefab) : null;
+        if (!prefabs.TryGetValue(screen, out prefab)) return null;
+        GameObject placed = NGUITools.AddChild(UIManager.UIManagerScript.uiRoot, prefab);
+        UIManager.MenuItem[] menus = UIManager.UIManagerScript.currentMenu;
+        if ((screen == "LevelShop" || screen == "UpgradeTank" || screen == "GiftBox") && menus[(int)UIManager.UIState.Shop02].menu == null)
+        {
+            menus[(int)UIManager.UIState.Shop02].menu = placed.transform;   // held as the game holds its shop screen
+        }
+        return placed;
     }
 
     static GameObject Make(string name)

@@ -34,6 +34,7 @@ public static class Program
             if (w[0] == "open" && w.Length == 2 && Enum.TryParse(w[1], out state) && !char.IsDigit(w[1][0])) ui.UpdateMenu(state);
             else if (w[0] == "open" && w.Length == 2) { if (!GameScene.Open(w[1])) output.WriteLine("no screen " + w[1]); }
             else if (w[0] == "wait" && w.Length == 2) Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
+            else if ((w.Length == 2 || w.Length == 3) && PaymentAnswers.Contains(w[1])) Debug.LogError(w[1] + " is the payment SDK's answer, not a click: refused");
             else if (w.Length == 2 || w.Length == 3)
             {
                 GameObject target = Find(ui, w[0]);
@@ -51,6 +52,9 @@ public static class Program
         }
         foreach (GameObject go in Engine.Scene) go.SendMessage("OnApplicationQuit", null, SendMessageOptions.DontRequireReceiver);
     }
+
+    // Only the payment SDK sends these (MMSDK.paycode sends BuyChange after a payment).
+    static readonly string[] PaymentAnswers = { "BuyChange", "paycode", "IAPSucceed" };
 
     static bool Prompt(TextWriter output)
     {
@@ -74,7 +78,7 @@ public static class Program
         {
             if (!t.gameObject.activeInHierarchy) continue;
             var shown = t.GetComponentsInChildren<UIWidget>().Where(w => w.enabled)
-                .Select(w => new { key = w.name.TrimEnd("0123456789".ToCharArray()), text = w is UILabel ? ((UILabel)w).text : w is UISprite && ((UISprite)w).spriteName != null ? "[" + ((UISprite)w).spriteName + "]" : "" })
+                .Select(w => new { key = w.name.TrimEnd("0123456789".ToCharArray()), text = w is UILabel ? ((UILabel)w).text : w is UISprite ? "[" + ((UISprite)w).spriteName + "]" : "" })
                 .Where(w => w.text != "").GroupBy(w => w.key, w => w.text).Select(g => g.Key + " " + string.Join(", ", g));
             output.WriteLine(string.Join(" | ", new[] { t.name.Replace("(Clone)", "") }.Concat(shown)));
         }

@@ -248,7 +248,7 @@ public class MenuShopTests : MenuTestBase
     }
 
     [Fact]
-    public void LevelShopUpgradeTankAndGiftBoxReturnToTheTankScreenAfterTheirTween()
+    public void LevelShopUpgradeTankAndGiftBoxReturnToTheTankScreenOrTheGameAfterTheirTween()
     {
         UIManager.payOne[1] = 1;
         Open<UIManager>(S.SelectTank);
@@ -263,6 +263,17 @@ public class MenuShopTests : MenuTestBase
             Assert.False(screen);
             Assert.Equal(S.SelectTank, UIManager.uiState);
             Assert.Null(Object.FindObjectOfType<Pay>());
+        }
+        ui.UpdateMenu(S.run);
+        ui.UpdateMenu(S.GameFail);
+        foreach (var (name, back) in new[] { ("LevelShop", S.run), ("UpgradeTank", S.GameFail), ("GiftBox", S.run) })
+        {
+            var screen = GameScene.Open(name);   // placed by the start: held in the shop's slot
+            Engine.Run(1.1f);
+            screen.SendMessage("ButtonMessage", new GameObject("Return"));
+            Engine.Run(1.1f);
+            Assert.False(screen);
+            Assert.Equal(back, UIManager.uiState);
         }
         var up = Open<UpgradeTank>();
         Click(up, "ButtonMessage", "Pay");

@@ -200,7 +200,11 @@ namespace UnityEngine
                 var pt = ps[0].ParameterType;
                 object arg = value;
                 if (arg == null) arg = pt.IsValueType ? Activator.CreateInstance(pt) : null;
-                else if (!pt.IsInstanceOfType(arg) && arg is IConvertible) arg = Convert.ChangeType(arg, pt);
+                else if (!pt.IsInstanceOfType(arg))
+                {
+                    try { arg = Convert.ChangeType(arg, pt); }
+                    catch (Exception) { Debug.LogError("SendMessage " + c.GetType().Name + "." + name + " can't take a " + value.GetType().Name); return null; }
+                }
                 args = new[] { arg };
             }
             try { return m.Invoke(c, args); }
