@@ -39,7 +39,7 @@ public class CombatTests : TestBase
         player.tag = "PC";
         player.layer = 8;
         player.AddComponent<BoxCollider>();
-        player.AddComponent<PlayerManager>();
+        player.AddComponent<PlayerManager>().shake = shake;
         player.SetActive(true);
         go = Off("ObjectBuffer");
         pool = go.AddComponent<ObjectBuffer>();
@@ -218,7 +218,7 @@ public class CombatTests : TestBase
             float yaw = t.eulerAngles.y;
             var at = t.position;
             Engine.Run(0.1f);
-            return t.position == at ? 0 : Math.Sign(Mathf.DeltaAngle(yaw, t.eulerAngles.y));
+            return t.position == at ? 0 : Math.Sign((t.eulerAngles.y - yaw + 540f) % 360f - 180f);
         };
         Assert.Equal(new[] { -1, 1, 0, 1, -1, -1 }, new[] { new[] { 0 }, new[] { 0, 3 }, new[] { 0, 1, 2 }, new[] { 1, 2 }, new[] { 2 }, new[] { 4 } }.Select(turn));
         NoExceptions();

@@ -46,7 +46,7 @@ public class EffectWidgetTests : TestBase
         var prompt = Make<PromptNew>("Prompt");
         GameObject Step(string name, bool on)
         {
-            var tween = Make<TweenScale>(name, t => { t.from = Vector3.zero; t.eventReceiver = prompt.gameObject; t.callWhenFinished = "ActionCallback"; t.enabled = on; }, prompt);
+            var tween = Make<TweenScale>(name, t => { t.from = Vector3.zero; t.AddOnFinished(prompt.gameObject, "ActionCallback"); t.enabled = on; }, prompt);
             tween.gameObject.SetActive(on);
             return tween.gameObject;
         }

@@ -39,9 +39,7 @@ public static class NGUITools
         return Random.Range(min, max + 1);
     }
 
-    public static void PlaySound(AudioClip clip) { PlaySound(clip, 1f); }
-
-    public static void PlaySound(AudioClip clip, float volume)
+    public static void PlaySound(AudioClip clip)
     {
         if (clip != null) Engine.Log.Add("sound " + clip.name);
     }

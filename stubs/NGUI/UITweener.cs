@@ -6,9 +6,6 @@ public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
     public float delay = 0f;
-    // The single receiver pair, and any further (target, method) pairs the host wires with AddOnFinished.
-    public GameObject eventReceiver;
-    public string callWhenFinished;
     public List<GameObject> finishTargets = new List<GameObject>();
     public List<string> finishMethods = new List<string>();
 
@@ -44,8 +41,6 @@ public abstract class UITweener : MonoBehaviour
         if (!done) return;
         enabled = false;
         GameObject me = gameObject;
-        if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-            eventReceiver.SendMessage(callWhenFinished, me, SendMessageOptions.DontRequireReceiver);
         GameObject[] targets = finishTargets.ToArray();
         string[] methods = finishMethods.ToArray();
         for (int i = 0; i < targets.Length && i < methods.Length; i++)

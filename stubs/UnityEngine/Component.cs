@@ -17,7 +17,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
         public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
         public Component GetComponent(string type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return owner.GetComponentsInChildren<T>(includeInactive); }
 
@@ -32,7 +31,6 @@ namespace UnityEngine
         public Camera camera { get { return owner.camera; } }
         public Animation animation { get { return owner.animation; } }
         public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
-        public GUITexture guiTexture { get { return owner.guiTexture; } }
     }
 
     public class Behaviour : Component
