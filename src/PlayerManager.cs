@@ -39,14 +39,6 @@ public class PlayerManager : MonoBehaviour
         playerState = PlayerState.Normal;
     }
 
-    void Start()
-    {
-        if (shake == null)
-        {
-            shake = FindObjectOfType<CameraShake>();
-        }
-    }
-
     void Update()
     {
         if (playerState == PlayerState.Resurrection)

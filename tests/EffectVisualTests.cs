@@ -140,7 +140,7 @@ public class EffectVisualTests : TestBase
     {
         var cam = Make<Camera>("Main Camera");
         var shake = Make<CameraShake>("Shake", s => { s.thisCamera = cam; s.enabled = false; });
-        new GameObject("Player").AddComponent<PlayerManager>();
+        Make<PlayerManager>("Player", p => p.shake = shake);
         var still = cam.projectionMatrix;
         Engine.Step(0.02f);
         PlayerManager.playerManagerScript.shake.enabled = true;
