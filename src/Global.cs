@@ -64,24 +64,43 @@ public class Global:MonoBehaviour{
 	private void SetGameData() {
 		normalUnlockLevel = gameData.normalUnlockLevel > 0 ? gameData.normalUnlockLevel : normalUnlockLevel;
 		hardUnlockLevel = gameData.hardUnlockLevel > 0 ? gameData.hardUnlockLevel : hardUnlockLevel;
-		if (gameData.tank == null) return;
+		if (gameData.tank == null)
+		{
+			return;
+		}
 		PlayerManager.playerGoldNum = gameData.gold;
-		UIManager.tank = gameData.tank; UIManager.payOne = gameData.payOne; UIManager.tankGamePoint = gameData.tankGamePoint;
-		UIManager.BombNum = gameData.props[0]; UIManager.SkillNum = gameData.props[1]; UIManager.GodNum = gameData.props[2]; UIManager.CoinMagnetNum = gameData.props[3];
-		UIManager.doubleFireNum = gameData.props[4]; UIManager.superBombNum = gameData.props[5]; UIManager.thunderGodNum = gameData.props[6];
-		UIManager.thunderGodGiftBox = gameData.props[7]; UIManager.redStormGiftBox = gameData.props[8];
+		UIManager.tank = gameData.tank;
+		UIManager.payOne = gameData.payOne;
+		UIManager.tankGamePoint = gameData.tankGamePoint;
+		UIManager.BombNum = gameData.props[0];
+		UIManager.SkillNum = gameData.props[1];
+		UIManager.GodNum = gameData.props[2];
+		UIManager.CoinMagnetNum = gameData.props[3];
+		UIManager.doubleFireNum = gameData.props[4];
+		UIManager.superBombNum = gameData.props[5];
+		UIManager.thunderGodNum = gameData.props[6];
+		UIManager.thunderGodGiftBox = gameData.props[7];
+		UIManager.redStormGiftBox = gameData.props[8];
 		for (int i = 0; i < 3; i++) {
 			int[] l = gameData.levels[i];
 			PlayerManager.PlayerAttribute a = PlayerManager.playerAttribute[i];
-			a.weaponsLevel = l[0]; a.ArmorLevel = l[1]; a.moveSpeedLevel = l[2]; a.attackSpeedLevel = l[3]; a.turretSpeedLevel = l[4]; a.propsAdsorptionLevel = l[5];
+			a.weaponsLevel = l[0];
+			a.ArmorLevel = l[1];
+			a.moveSpeedLevel = l[2];
+			a.attackSpeedLevel = l[3];
+			a.turretSpeedLevel = l[4];
+			a.propsAdsorptionLevel = l[5];
 		}
 	}
 	
 	//获取目标数据
 	private void SetSaveData() {
-		gameData.normalUnlockLevel = normalUnlockLevel; gameData.hardUnlockLevel = hardUnlockLevel;
+		gameData.normalUnlockLevel = normalUnlockLevel;
+		gameData.hardUnlockLevel = hardUnlockLevel;
 		gameData.gold = PlayerManager.playerGoldNum;
-		gameData.tank = UIManager.tank; gameData.payOne = UIManager.payOne; gameData.tankGamePoint = UIManager.tankGamePoint;
+		gameData.tank = UIManager.tank;
+		gameData.payOne = UIManager.payOne;
+		gameData.tankGamePoint = UIManager.tankGamePoint;
 		gameData.props = new int[] { UIManager.BombNum, UIManager.SkillNum, UIManager.GodNum, UIManager.CoinMagnetNum, UIManager.doubleFireNum,
 			UIManager.superBombNum, UIManager.thunderGodNum, UIManager.thunderGodGiftBox, UIManager.redStormGiftBox };
 		gameData.levels = new int[3][];

@@ -62,7 +62,10 @@ public class LangSwitcher : MonoBehaviour {
 			label.font = currentFont;
 			label.text = currentName;
 		}
-		if(currentTrans != null) transform.position = currentTrans.position;
+		if(currentTrans != null)
+		{
+			transform.position = currentTrans.position;
+		}
 	}
 	
 }

@@ -27,7 +27,14 @@ public class RayTest01 : MonoBehaviour
 	{
 		if (Physics.Raycast(this.gameCameraTrans.position, this.thisTrans.position - this.gameCameraTrans.position, out this.hit, 100f, this.layer) && this.hit.collider.tag == "Npc_tag")
 		{
-			this.att.damage = PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsPercentage[UIManager.firePowerProp <= 0f ? PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsLevel : 10];
+			if (UIManager.firePowerProp <= 0f)
+			{
+				this.att.damage = PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsPercentage[PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsLevel];
+			}
+			else
+			{
+				this.att.damage = PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsPercentage[10];
+			}
 			this.hit.collider.GetComponent<NpcApplyDamage>().ApplyDamage(this.att.damage);
 			this.att.DestroyObj();
 		}
