@@ -99,7 +99,7 @@ public class CombatTests : TestBase
     }
 
     [Fact]
-    public void PoolAwakeFillsEveryGroupAndHandsFreeCopiesOutInTurn()
+    public void PoolAwakeFillsEveryGroupHandsFreeCopiesOutInTurnAndDestroysExtras()
     {
         Scene();
         Assert.Equal(6, pool.transform.childCount);
@@ -108,12 +108,20 @@ public class CombatTests : TestBase
             Assert.Equal(13, group.childCount);
             foreach (Transform holder in group) Assert.True(holder.childCount == 3 && holder.Cast<Transform>().All(t => !t.gameObject.activeSelf));
         }
-        var a = Get(0, 0, Vector3.zero);
+        var a = Get(0, 0, new Vector3(1, 0, 0));
         var b = Get(0, 0, Vector3.zero);
+        Assert.True(a.activeSelf && a.transform.position == new Vector3(1, 0, 0));
         ObjectBuffer.DestroyBufferObject(a);
+        Assert.False(a.activeSelf);
         var c = Get(0, 0, Vector3.zero);
         Assert.True(c != a && c != b && c.name != "CanDestroy");
         Assert.Same(a, Get(0, 0, Vector3.zero));
+        var extra = Get(0, 0, Vector3.zero);   // every copy out
+        Assert.True(extra.activeSelf && extra.name == "CanDestroy");
+        ObjectBuffer.DestroyBufferObject(extra);
+        ObjectBuffer.DestroyBufferObject(a);
+        Engine.Step(0.02f);
+        Assert.True(extra == null && a != null);
     }
 
     [Fact]
@@ -567,16 +575,17 @@ public class CombatTests : TestBase
         var enemy = target("Enemy", 0, new Vector3(-4, 0, -4));
         PlayerManager.playerAttribute[0].weaponsLevel = 4;
         Get(1, 0, new Vector3(-4, 0.5f, 4));
-        Get(1, 2, new Vector3(-4, 0, -4));
+        Get(1, 1, new Vector3(-4, 0, -4.6f));
+        Get(1, 2, new Vector3(-4, 0, -3.4f));
         Get(1, 2, new Vector3(0.6f, 0, -4), 90);
         Engine.Step(0.02f);
-        Assert.True(bunker.curBlood == 95 && enemy.curBlood == 95 && Out(1, 0) + Out(1, 2) == 0);
+        Assert.True(bunker.curBlood == 95 && enemy.curBlood == 90 && Out(1, 0) + Out(1, 1) + Out(1, 2) == 0);
         UIManager.firePowerProp = 1;
         Get(1, 0, new Vector3(-4, 0.5f, 4));
         Get(1, 1, new Vector3(-4, 0, -4.6f));
         Get(1, 2, new Vector3(-4, 0, -3.4f));
         Engine.Step(0.02f);
-        Assert.True(bunker.curBlood == 84 && enemy.curBlood == 73);
+        Assert.True(bunker.curBlood == 84 && enemy.curBlood == 68);
         NoExceptions();
     }
 

@@ -20,31 +20,6 @@ public class DataSaveTests : TestBase
         ResetStatics();
     }
 
-    [Fact]
-    public void SavedValuesComeBackOnTheNextStart()
-    {
-        StartGlobal();
-        PlayerManager.playerGoldNum = 4321;
-        UIManager.BombNum = 3;
-        UIManager.tank[2] = 1;
-        UIManager.payOne[0] = 1;
-        PlayerManager.playerAttribute[1].ArmorLevel = 4;
-        UIManager.SaveData();
-        string text = File.ReadAllText(Path.Combine(saveFolder, "saveData.xml"));
-        Assert.DoesNotContain("<", text);
-        Assert.DoesNotContain("4321", text);
-
-        Restart();
-        Assert.Equal(0, PlayerManager.playerGoldNum);
-        StartGlobal();
-        Assert.Equal(4321, PlayerManager.playerGoldNum);
-        Assert.Equal(3, UIManager.BombNum);
-        Assert.Equal(new[] { 1, 0, 1 }, UIManager.tank);
-        Assert.Equal(new[] { 1, 0 }, UIManager.payOne);
-        Assert.Equal(4, PlayerManager.playerAttribute[1].ArmorLevel);
-        NoExceptions();
-    }
-
     static readonly string[] Counts = { "BombNum", "SkillNum", "GodNum", "CoinMagnetNum", "doubleFireNum", "superBombNum",
         "thunderGodNum", "thunderGodGiftBox", "redStormGiftBox", "tankGamePoint" };
     static readonly string[] Levels = { "weaponsLevel", "ArmorLevel", "moveSpeedLevel", "attackSpeedLevel", "turretSpeedLevel", "propsAdsorptionLevel" };
@@ -62,7 +37,7 @@ public class DataSaveTests : TestBase
     }
 
     [Fact]
-    public void NoSaveStartsANewOneAndEveryValueKeepsItsPlace()
+    public void NoSaveStartsANewOneAndEveryValueComesBackFromTheEncryptedSave()
     {
         UIManager.SaveData();
         Assert.False(File.Exists(Path.Combine(saveFolder, "saveData.xml")));
@@ -76,13 +51,21 @@ public class DataSaveTests : TestBase
         EachValue(1, false);
         UIManager.SaveData();
         EachValue(100, false);
+        PlayerManager.playerGoldNum = 4321;
+        UIManager.tank[2] = 1;
         UIManager.payOne = new[] { 0, 1 };
         Global.normalUnlockLevel = 100009;
         Global.hardUnlockLevel = 110004;
         UIManager.SaveData();
+        string text = File.ReadAllText(Path.Combine(saveFolder, "saveData.xml"));
+        Assert.DoesNotContain("<", text);
+        Assert.DoesNotContain("4321", text);
         Restart();
+        Assert.Equal(0, PlayerManager.playerGoldNum);
         g = StartGlobal();
         EachValue(100, true);
+        Assert.Equal(4321, PlayerManager.playerGoldNum);
+        Assert.Equal(new[] { 1, 0, 1 }, UIManager.tank);
         Assert.Equal(new[] { 0, 1 }, UIManager.payOne);
         Assert.Equal(100009, Global.normalUnlockLevel);
         Assert.Equal(110004, Global.hardUnlockLevel);

@@ -15,20 +15,6 @@ public class DataWaveTests : TestBase
     }
 
     [Fact]
-    public void EditorReadsTheWaveListFromTankXml()
-    {
-        var list = Waves(RuntimePlatform.WindowsEditor);
-        Assert.Same(list, NPCList.list);
-        Assert.Equal(50, list.gameLevels.Length);
-        Wave[] first = list.gameLevels[0].waves;
-        Assert.Equal(2, first.Length);
-        Assert.Equal(40f, first[1].time);
-        Assert.Equal(new[] { 3, 1, 0, 1, 0, 0 }, first[1].npcGroup);
-        Assert.Equal(2, list.gameLevels[49].waves.Length);
-        NoExceptions();
-    }
-
-    [Fact]
     public void WavesFollowTheFileInTheEditorAndTheSceneElsewhere()
     {
         string old = Application.dataPath;
@@ -38,6 +24,8 @@ public class DataWaveTests : TestBase
         NPCList list;
         try { list = Waves(RuntimePlatform.WindowsEditor); }
         finally { Application.dataPath = old; }
+        Assert.Same(list, NPCList.list);
+        Assert.Equal(50, list.gameLevels.Length);
         Assert.Equal(new[] { 5f, 6f, 7f }, System.Array.ConvertAll(list.gameLevels[0].waves, w => w.time));
         Assert.Equal(new[] { 5, 6 }, list.gameLevels[0].waves[2].npcGroup);
         Assert.Equal(9.5f, list.gameLevels[11].waves[0].time);

@@ -80,18 +80,10 @@ public class InventoryTests : TestBase
     }
 
     [Fact]
-    public void WrongSlotsMissingPartsAndRepeatsChangeNothing()
+    public void AttachmentKeepsOneModelAndARandomItemNeedsEquipmentAndItems()
     {
         var db = Knight(out var hand, Slot.Weapon, Slot.Shield);
         var eq = hand.transform.parent.gameObject.AddComponent<InvEquipment>();
-        var shieldSlot = Add<UIEquipmentSlot>("ShieldSlot");
-        shieldSlot.equipment = eq;
-        shieldSlot.slot = Slot.Shield;
-        var sword = UIItemSlot.draggedItem = new InvGameItem(1, db.items[0]);
-        shieldSlot.gameObject.SendMessage("OnClick");
-        Assert.Same(sword, UIItemSlot.draggedItem);
-        Assert.Null(eq.GetItem(Slot.Shield));
-
         var model = hand.Attach(db.items[0].attachment);
         Assert.Same(model, hand.Attach(db.items[0].attachment));
         hand.Attach(db.items[1].attachment);

@@ -4,24 +4,10 @@ using UnityEngine;
 using Xunit;
 using S = UIManager.UIState;
 
-// Issue 4, jobs 5-14: the pay, gift, push, points, resurrection, reward, card and information screens.
+// Issue 4, jobs 6-14 (the pay screen, job 5, is in MenuPurchaseTests): the gift, push, points, resurrection, reward, card and information screens.
 public class MenuDialogTests : MenuTestBase
 {
     bool Saved() { return File.Exists(Path.Combine(saveFolder, "saveData.xml")); }
-
-    [Fact]
-    public void PayStartsEachGoldPurchaseUnpaidAndShowsTheGold()
-    {
-        PlayerManager.playerGoldNum = 1234;
-        var pay = Open<Pay>(S.Pay);
-        Assert.Equal("1234", pay.goldLabel.text);
-        for (int i = 1; i <= 4; i++) Click(pay, "ButtonMessage", "Buy0" + i);
-        Engine.Run(1f);
-        Assert.True(Enumerable.Range(0, 4).All(Asked));
-        Assert.Equal(1234, PlayerManager.playerGoldNum);
-        Assert.True(pay);
-        NoExceptions();
-    }
 
     [Fact]
     public void GiftBoxShowsTheChosenBoxAndBuysItUnpaid()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using S = UIManager.UIState;
 
-// Issue 4, job 15: purchases go to the phone's payment SDK and stay unpaid; a purchase that test
+// Issue 4, jobs 5 and 15: the pay screen and every purchase go to the phone's payment SDK and stay unpaid; a purchase that test
 // code marks paid (the SDK's success callback, IAPSucceed) grants what its product names.
 public class MenuPurchaseTests : MenuTestBase
 {
@@ -12,20 +12,25 @@ public class MenuPurchaseTests : MenuTestBase
     [Fact]
     public void EveryPurchasePathOnlyAsksThePhoneAndNothingIsGranted()
     {
+        PlayerManager.playerGoldNum = 1234;
         var pay = Open<Pay>(S.Pay);
-        Assert.Equal(RuntimePlatform.Android, Application.platform);
+        Assert.Equal("1234", pay.goldLabel.text);
         Assert.Contains("Android CallStatic com.galtatia.SDK.Init(UnityEngine.AndroidJavaObject)", Engine.Log);
+        for (int i = 1; i <= 4; i++) Click(pay, "ButtonMessage", "Buy0" + i);
+        Engine.Run(1f);
+        Assert.True(Enumerable.Range(0, 4).All(Asked) && !Asked(4));
         for (int id = 0; id < MMSDK.IDName.Length; id++) MMSDK.Buy(id, pay.gameObject);
         GameIAP.ShowIapUI(5, pay.gameObject);
         MM.Buy("x");
         Engine.Run(2f);
         Assert.True(Enumerable.Range(0, MMSDK.IDName.Length).All(Asked));
         Assert.Contains(Engine.Log, l => l.EndsWith("currentActivity.order(x)"));
-        Assert.Equal(0, PlayerManager.playerGoldNum + UIManager.CoinMagnetNum + UIManager.doubleFireNum + UIManager.superBombNum + UIManager.thunderGodNum);
+        Assert.Equal(1234, PlayerManager.playerGoldNum);
+        Assert.Equal(0, UIManager.CoinMagnetNum + UIManager.doubleFireNum + UIManager.superBombNum + UIManager.thunderGodNum);
         Assert.Equal(new[] { 1, 0, 0 }, UIManager.tank);
         Assert.Equal(0, PlayerManager.playerAttribute[0].weaponsLevel);
         Assert.Equal(Global.gamePointMax, UIManager.tankGamePoint);
-        Assert.Equal("0", pay.goldLabel.text);
+        Assert.Equal("1234", pay.goldLabel.text);
         Assert.True(pay);
         NoExceptions();
     }
