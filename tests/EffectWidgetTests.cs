@@ -1,45 +1,8 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 public class EffectWidgetTests : TestBase
 {
-    [Fact]
-    public void LevelTilesTakeUnlockAndStarsFromGlobalAndReportTheChosenTile()
-    {
-        var ui = GameScene.Build();
-        Engine.Step(0.02f);
-        Levels OpenLevels()
-        {
-            ui.UpdateMenu(UIManager.UIState.SelectLevel);
-            Engine.Step(0.02f);
-            return UnityEngine.Object.FindObjectOfType<Levels>();
-        }
-        Global.normalUnlockLevel = 100002;
-        Global.normalLevelStarList.Add(2);
-        var levels = OpenLevels();
-        var tiles = levels.GetComponentsInChildren<LevelUnit>();
-
-        Assert.Equal(new[] { false, false, true }, Array.ConvertAll(tiles, t => t.lockSignSprite.gameObject.activeSelf));
-        Assert.True(tiles[1].backGround.gameObject.activeSelf && tiles[0].levelStarBackGroundList[2].gameObject.activeSelf);
-        Assert.False(tiles[1].levelStarBackGroundList[0].gameObject.activeSelf);   // no entry: no stars
-        Assert.Equal(new[] { true, true, false }, tiles[0].levelStarForGroundList.ConvertAll(s => s.gameObject.activeSelf).ToArray());
-        tiles[1].transform.localPosition = new Vector3(120, -40, 0);
-        Click(tiles[1], "ClickAction");
-        Assert.Equal(100002, levels.selectLevelID);
-        Assert.Equal(new Vector3(120, -40, 0), levels.selectLevelPos);
-
-        UnityEngine.Object.Destroy(levels.gameObject);
-        Engine.Step(0.02f);
-        UIManager.gameModeVal = 1;   // the hard levels
-        levels = OpenLevels();
-        tiles = levels.GetComponentsInChildren<LevelUnit>();
-        Assert.Equal(new[] { false, true, true }, Array.ConvertAll(tiles, t => t.lockSignSprite.gameObject.activeSelf));
-        Click(tiles[0], "ClickAction");
-        Assert.Equal(110001, levels.selectLevelID);
-        NoExceptions();
-    }
-
     [Fact]
     public void CountdownRunsThreeTwoOneStartEachTweenStartingTheNext()
     {

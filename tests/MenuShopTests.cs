@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using S = UIManager.UIState;
 
-// Issue 4, jobs 1-4: the shop, the level shop, the tank upgrade screen and the one-key upgrade dialog.
+// Issue 4, jobs 1-4: the shop, the level select, the level shop, the tank upgrade screen and the one-key upgrade dialog.
 public class MenuShopTests : MenuTestBase
 {
     static PlayerManager.PlayerAttribute Tank(int i) { return PlayerManager.playerAttribute[i]; }
@@ -244,6 +244,34 @@ public class MenuShopTests : MenuTestBase
         Engine.Run(1.1f);
         Assert.False(key);
         Assert.NotNull(Object.FindObjectOfType<GameShop>());
+        NoExceptions();
+    }
+
+    [Fact]
+    public void LevelTilesTakeUnlockAndStarsFromGlobalAndReportTheChosenTile()
+    {
+        Global.normalUnlockLevel = 100002;
+        Global.normalLevelStarList.Add(2);
+        var levels = Open<Levels>(S.SelectLevel);
+        var tiles = levels.GetComponentsInChildren<LevelUnit>();
+
+        Assert.Equal(new[] { false, false, true }, System.Array.ConvertAll(tiles, t => t.lockSignSprite.gameObject.activeSelf));
+        Assert.True(tiles[1].backGround.gameObject.activeSelf && tiles[0].levelStarBackGroundList[2].gameObject.activeSelf);
+        Assert.False(tiles[1].levelStarBackGroundList[0].gameObject.activeSelf);   // no entry: no stars
+        Assert.Equal(new[] { true, true, false }, tiles[0].levelStarForGroundList.ConvertAll(s => s.gameObject.activeSelf).ToArray());
+        tiles[1].transform.localPosition = new Vector3(120, -40, 0);
+        Click(tiles[1], "ClickAction");
+        Assert.Equal(100002, levels.selectLevelID);
+        Assert.Equal(new Vector3(120, -40, 0), levels.selectLevelPos);
+
+        Object.Destroy(levels.gameObject);
+        Engine.Step(0.02f);
+        UIManager.gameModeVal = 1;   // the hard levels
+        levels = Open<Levels>(S.SelectLevel);
+        tiles = levels.GetComponentsInChildren<LevelUnit>();
+        Assert.Equal(new[] { false, true, true }, System.Array.ConvertAll(tiles, t => t.lockSignSprite.gameObject.activeSelf));
+        Click(tiles[0], "ClickAction");
+        Assert.Equal(110001, levels.selectLevelID);
         NoExceptions();
     }
 
