@@ -44,7 +44,7 @@ public class Boss06 : NPC {
             Quaternion LookRotation = Quaternion.LookRotation(PlayerManager.playerTransform.position - thisTransform.position);
             thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, Quaternion.Euler(0, LookRotation.eulerAngles.y, 0), Time.deltaTime * 1);
             if (Vector3.Angle(PlayerManager.playerTransform.position - thisTransform.position, thisTransform.forward) > 4 || npcDis > 3) {
-                if (!anima.IsPlaying("move")) anima.Play("move", PlayMode.StopAll);
+                if (!anima.IsPlaying("move")) anima.Play("move", PlayMode.StopSameLayer);
 
             }
             if (npcDis > 3) {

@@ -30,6 +30,7 @@ public class Bullet03 : BulletAttribute
 					base.thisTrans.rotation = Quaternion.Slerp(base.thisTrans.rotation, Quaternion.Euler(0f, base.thisTrans.eulerAngles.y, 0f), Time.deltaTime * 8f);
 				}
 			}
+			base.thisTrans.Translate(Vector3.forward * base.speed * Time.deltaTime);
 		}
 	}
 }

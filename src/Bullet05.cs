@@ -4,14 +4,22 @@ public class Bullet05 : BulletAttribute
 {
 	private float t;
 
+	private float startSpeed;
+
 	public Bullet05()
 	{
+	}
+
+	private void Awake()
+	{
+		this.startSpeed = base.speed;
 	}
 
 	public override void OnEnable()
 	{
 		base.OnEnable();
 		this.t = 0f;
+		base.speed = this.startSpeed;
 		if (base.thisTrans == null)
 		{
 			base.thisTrans = base.transform;
@@ -25,7 +33,7 @@ public class Bullet05 : BulletAttribute
 			this.t += Time.deltaTime;
 			if (this.t < 1f)
 			{
-				base.thisTrans.Rotate(base.thisTrans.right * Time.deltaTime * -150f);
+				base.thisTrans.Rotate(Vector3.right * Time.deltaTime * -150f);
 			}
 			else
 			{

@@ -24,7 +24,7 @@ public class Flower02 : FlowerAttribute
 			{
 				for (int j = 0; j < (int)this.bulletPos.Length; j++)
 				{
-					if ((int)this.effects.Length > 0)
+					if ((int)this.effects.Length > j)
 					{
 						this.effects[j].enabled = true;
 					}

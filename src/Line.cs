@@ -54,6 +54,7 @@ public class Line : MonoBehaviour
 		this.t += Time.deltaTime;
 		if (this.t > 0.1f)
 		{
+			this.t = 0f;
 			this.Index++;
 			if (this.Index >= 6)
 			{

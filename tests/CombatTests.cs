@@ -130,7 +130,7 @@ public class CombatTests : TestBase
         var npc = Npc<NPC>("Npc", 3);
         var fx = Off("DeathFx");
         fx.AddComponent<SpecialEffect>();
-        npc.deadlySpecialEffect = new[] { Asset(fx), fx };
+        npc.deadlySpecialEffect = new[] { Asset(fx) };
         Scene((0, 0, Asset(npc.gameObject)));
         NPCManager.currentWaveNum = 2;
         UIManager.gameModeVal = 1;
@@ -249,7 +249,7 @@ public class CombatTests : TestBase
         f2.turnTime = 0.1f;
         f2.numTime = 0.2f;
         f2.durationTime = 0.6f;
-        f2.effects = new[] { Off<Openfire>(gun, "Fx0"), Off<Openfire>(gun, "Fx1") };
+        f2.effects = new[] { Off<Openfire>(gun, "Fx0") };   // fewer effects than positions
         var f3 = gun.AddComponent<Flower03>();
         f3.bullet = 2;
         f3.bulletPos = new[] { p[0] };
@@ -362,6 +362,7 @@ public class CombatTests : TestBase
         Assert.True(Count("Shell") == 2 && b.effects.enabled && Out(5, 3) == 5);
         Assert.InRange(go.transform.position.z, 2f, 2.5f);
         Engine.Run(3f);
+        Assert.True(b.anima.IsPlaying("skill") && b.anima.IsPlaying("move"));   // the walk doesn't cut the skill
         var was = player.transform.position;
         player.transform.position = new Vector3(4, 0, 4);
         Engine.Run(1f);
@@ -498,13 +499,18 @@ public class CombatTests : TestBase
         Engine.Run(0.5f);
         Assert.True(Vector3.Distance(b[0].position, new Vector3(2.5f, 0, 0)) < 0.01f && b[6].position == b[0].position);
         Assert.True(b[1].eulerAngles.y > 10 && b[1].eulerAngles.y < 60 && b[5].forward.z > 0.99f && b[1].position.z > 0.5f);
-        Assert.True(b[2].position == Vector3.zero && Vector3.Distance(b[2].forward, Vector3.forward) < 0.01f);
+        Assert.True(Vector3.Distance(b[2].position, new Vector3(0, 0, 2.5f)) < 0.01f && Vector3.Distance(b[2].forward, Vector3.forward) < 0.01f);
         Assert.True(b[3].position.x == 0 && b[3].position.y > 0.5f && b[3].position.y < 1);
         Assert.True(b[4].rotation != Quaternion.Euler(0, 90, 0) && b[4].position.magnitude > 2);
         UIManager.gameState = UIManager.GameState.Pause;
         var was = b.Select(t => (t.position, t.rotation)).ToArray();
         Engine.Run(0.5f);
         Assert.Equal(was, b.Select(t => (t.position, t.rotation)));
+        UIManager.gameState = UIManager.GameState.Playing;
+        Engine.Run(0.6f);
+        ObjectBuffer.DestroyBufferObject(b[4].gameObject);
+        Assert.Same(b[4].gameObject, Get(2, 4, Vector3.zero));
+        Assert.Equal(5f, b[4].GetComponent<Bullet05>().speed);   // reused at its own speed, not the slowed 4
         NoExceptions();
     }
 
@@ -627,6 +633,9 @@ public class CombatTests : TestBase
         var v = l.GetComponent<MeshFilter>().mesh.vertices;
         Assert.True(l.moveOver && Vector3.Distance((v[2] + v[3]) / 2, new Vector3(10, 0, 0)) < 0.01f && (v[0] + v[1]) / 2 == Vector3.zero);
         Assert.InRange(l.GetComponent<MeshRenderer>().material.color.a, 0.8f, 0.99f);
+        var sheet = l.GetComponent<MeshRenderer>().material;
+        var frames = Enumerable.Range(0, 4).Select(_ => { Engine.Step(0.02f); return sheet.GetTextureOffset("_MainTex"); }).Distinct().Count();
+        Assert.InRange(frames, 1, 2);   // one texture frame each 0.1 s
         UnityEngine.Object.Destroy(cut.point[1].gameObject);
         Engine.Run(0.7f);
         Assert.True(l == null && cut == null && GameObject.Find("point1") == null);
