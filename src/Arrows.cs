@@ -57,8 +57,8 @@ public class Arrows : MonoBehaviour {
 			float jYMin = Mathf.Clamp(coord02.y,-uiScreen.y,uiScreen.y);	
 			// Each coordinate is derived along the player-to-target line through tan(rad), then
 			// clamped to the UI bounds.
-			arrowTrans.position = new Vector3(Mathf.Clamp((jYMin-coord01.y)/Mathf.Tan(rad),-uiScreen.x,uiScreen.x),
-											  Mathf.Clamp((jXMin-coord01.x)*Mathf.Tan(rad),-uiScreen.y,uiScreen.y),
+			arrowTrans.position = new Vector3(Mathf.Clamp((jYMin-coord01.y)/Mathf.Tan(rad)+coord01.x,-uiScreen.x,uiScreen.x),
+											  Mathf.Clamp((jXMin-coord01.x)*Mathf.Tan(rad)+coord01.y,-uiScreen.y,uiScreen.y),
 											  0);
 		}
 		else{

@@ -16,6 +16,7 @@ public class ExploControl : MonoBehaviour {
 		}
 		for (int i = 0; i < ambientEmitters.Length; ++i){
 			StartCoroutine(InstantiateDelayed(ambientEmitters[i]));
+			longestTime = Mathf.Max(longestTime, ambientEmitters[i].delay);
 			
 			if(ambientEmitters[i].gameObject.particleEmitter)
 			{

@@ -51,6 +51,7 @@ public class LangSwitcher : MonoBehaviour {
 			if(currentName != string.Empty)
 			{
 				sprite.spriteName = currentName;
+				sprite.enabled = true;
 			}
 			else
 			{

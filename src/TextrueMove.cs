@@ -17,9 +17,9 @@ public class TextrueMove : MonoBehaviour {
     void Update () {
         t += Time.deltaTime;
         if (t > 0.01) {
-            // At 60 fps, deltaTime times 60 is 1, so each step moves the offset by exactly u and v
-            // times scale.
-            os = new Vector2(os.x + u * scale * Time.deltaTime * 60, os.y + v * scale * Time.deltaTime * 60);
+            // Each step moves by the time built up since the last step. At 60 fps that is one
+            // frame, and t times 60 is 1, so each step moves the offset by exactly u and v times scale.
+            os = new Vector2(os.x + u * scale * t * 60, os.y + v * scale * t * 60);
             mat.SetTextureOffset("_MainTex", os);
             t = 0;
         }

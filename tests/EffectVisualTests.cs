@@ -13,7 +13,7 @@ public class EffectVisualTests : TestBase
         var prefab = Engine.Prefab(new GameObject("Explosion"));
         var explo = prefab.AddComponent<ExploControl>();
         explo.exploClip = new AudioClip { name = "boom" };
-        explo.ambientEmitters = new[] { new ExplosionPart { gameObject = flame, delay = 0.5f }, new ExplosionPart { gameObject = Engine.Prefab(new GameObject("Debris")), delay = 1, yOffset = 2 } };
+        explo.ambientEmitters = new[] { new ExplosionPart { gameObject = flame, delay = 0.5f }, new ExplosionPart { gameObject = Engine.Prefab(new GameObject("Debris")), delay = 2.5f, yOffset = 2 } };
         var blast = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(3, 0, 0), Quaternion.identity);
 
         Engine.Run(0.4f);
@@ -21,9 +21,9 @@ public class EffectVisualTests : TestBase
         Assert.Null(GameObject.Find("Flame(Clone)"));
         Engine.Run(0.2f);
         Assert.Equal(new Vector3(3, 0, 0), GameObject.Find("Flame(Clone)").transform.position);
-        Engine.Run(0.5f);
+        Engine.Run(2f);   // a part with no emitter, due after the flame has burnt out
         Assert.Equal(new Vector3(3, 2, 0), GameObject.Find("Debris(Clone)").transform.position);
-        Engine.Run(0.8f);
+        Engine.Run(0.3f);
         Assert.True(blast != null);
         Engine.Run(0.2f);
         Assert.True(blast == null);
