@@ -15,6 +15,7 @@ public static class GameScene
         { "tweenTrans", 1 }, { "showInfo", 2 }, { "numLabel", 3 }, { "showTank", 3 }, { "showTankPrefab", 3 },
         { "selectTankList", 3 }, { "lockTankList", 3 }, { "unlockTankPayList", 3 }, { "tankNameList", 3 },
         { "renderTextureList", 3 }, { "levelStarBackGroundList", 3 }, { "levelStarForGroundList", 3 },
+        { "cardRootList", 6 }, { "cardGoldLabelList", 6 }, { "cardBackList", 6 }, { "cardFrondList", 6 },
     };
 
     public static UIManager Build()

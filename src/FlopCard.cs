@@ -278,7 +278,7 @@ public class FlopCard : MonoBehaviour
 			if(cardFrondList[i])
 				cardFrondList[i].SetActive(true);
 		}
-		for(int i = 0; i < cardGoldLabelList.Count; i++)
+		for(int i = 0; i < cardGoldLabelList.Count && i < randomGoldList.Count; i++)
 		{
 			if(cardGoldLabelList[i])
 				cardGoldLabelList[i].text = randomGoldList[i].ToString();

@@ -121,6 +121,7 @@ public class GameShop : MonoBehaviour
             propName = new string[] { "Bomb ", "Super missile", "Multiple coins", "Resurrection", "Invinciblez" };
             attributeTip = new string[] { "Tip: Upgrade Turrets increases attack power", "Tip: Upgrade Armor Defense harm reduction", "Tip: Upgrade tank movement speed", "Tip: Upgrade tank attack speed", "Tip: Enhance tank the speed of target enemy", "Tip: Upgrade props adsorption skill" };
             propTip = new string[] { "Tip: Buy enough bomb defense the enemy attack", "Tip: Bombed all enemies within the screen", "Tip: Obtained by multiple award gold", "Tip: Died after the resurrection", "Tip: Within the current level is invincible"};
+            propNum = new int[] { 5, 3, 5, 2 };
         }
 
         //设置字体
@@ -449,8 +450,8 @@ public class GameShop : MonoBehaviour
             currentLevel[0].text = "X 12";
             currentLevel[1].text = "X 2";
             currentLevel[2].text = "X 1";
-            currentLevel[3].text = "X 1";
-            currentLevel[4].text = "X 10";
+            currentLevel[3].text = "X 10";
+            currentLevel[4].text = string.Empty;
 
             costGold[0].text = string.Empty + bombMoney.ToString(); //显示对应价格
             costGold[1].text = string.Empty + skillMoney.ToString();
@@ -670,6 +671,7 @@ public class GameShop : MonoBehaviour
                 }
                 else if (selectType == 1)   //当类型为道具时
                 {
+                    return;   //没有第五个道具
                 }
                 selectIco = 4;
 
@@ -693,6 +695,10 @@ public class GameShop : MonoBehaviour
                     }
                     ChangeLevel();
                     ChangeSprite();
+                }
+                else if (selectType == 1)   //当类型为道具时
+                {
+                    return;   //没有第六个道具
                 }
                 selectIco = 5;
 
@@ -837,7 +843,7 @@ public class GameShop : MonoBehaviour
                     propCastLabelList[i].text = thunderGod.ToString();
                 }
             }
-            if (i < propBuyCountLabelList.Count && i < propName.Length)
+            if (i < propBuyCountLabelList.Count && i < propNum.Length)
             {
                 propBuyCountLabelList[i].text = "X" + propNum[i].ToString();
             }

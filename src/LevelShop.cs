@@ -114,6 +114,7 @@ public class LevelShop : MonoBehaviour
 				"Tip: "+"Upgrade tank attack speed","Tip: "+"Enhance tank the speed of target enemy","Tip: "+"Upgrade props adsorption skill"};
 			propTip = new string[]{"Tip: "+"Buy enough bomb defense the enemy attack","Tip: "+"Bombed all enemies within the screen",
 				"Tip: "+"Obtained by multiple award gold","Tip: "+"Died after the resurrection","Tip: "+"Within the current level is invincible"};
+			propNum = new int[]{5,3,5,2};
 		}
 		for(int i =0;i < showInfo.Length;i ++)
 		{
@@ -447,8 +448,8 @@ public class LevelShop : MonoBehaviour
 			currentLevel[0].text = "X 12";
 			currentLevel[1].text = "X 2";
 			currentLevel[2].text = "X 1";
-			currentLevel[3].text = "X 1";
-			currentLevel[4].text = "X 10";
+			currentLevel[3].text = "X 10";
+			currentLevel[4].text = string.Empty;
 			costGold[0].text = "" +bombMoney.ToString();
 			costGold[1].text = "" +skillMoney.ToString();
 			costGold[2].text = "" +godMoney.ToString();
@@ -649,6 +650,7 @@ public class LevelShop : MonoBehaviour
 			}else if(selectType == 1)
 			{
 				//无可以购买的道具
+				return;
 			}
 			selectIco = 4;
 			break;
@@ -670,6 +672,9 @@ public class LevelShop : MonoBehaviour
 				}
 				ChangeLevel();
 				ChangeSprite();
+			}else if(selectType == 1)
+			{
+				return;
 			}
 			selectIco = 5;
 			break;
@@ -854,7 +859,7 @@ public class LevelShop : MonoBehaviour
 					propCastLabelList[i].text = thunderGod.ToString();
 				}
 			}
-			if(i < propBuyCountLabelList.Count && i < propName.Length)
+			if(i < propBuyCountLabelList.Count && i < propNum.Length)
 			{
 				propBuyCountLabelList[i].text = "X"+propNum[i].ToString();
 			}

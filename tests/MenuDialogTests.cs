@@ -190,7 +190,8 @@ public class MenuDialogTests : MenuTestBase
     public void FlopCardIgnoresEarlyClicksItsGoldsMakeTheRewardAndBuyAllIsUnpaid()
     {
         var card = Open<FlopCard>();
-        Assert.Equal(Global.gameOverCardGold, card.cardGoldLabelList.Sum(l => int.Parse(l.text)));
+        Assert.Equal(Global.gameOverCardGold, card.cardGoldLabelList.Take(5).Sum(l => int.Parse(l.text)));
+        Assert.True(string.IsNullOrEmpty(card.cardGoldLabelList[5].text));   // five prices for the six cards
         Click(card, "ClickCardAction", "Card1");
         Click(card, "ButtonMessage", "Return");
         Engine.Run(5f);

@@ -48,6 +48,21 @@ public class MenuShopTests : MenuTestBase
         for (int i = 1; i <= 4; i++) Click(shop, "UpgradeButton", "UpgradeButton" + i);
         Assert.Equal(new[] { 12, 2, 1, 10, 0 }, new[] { UIManager.BombNum, UIManager.SkillNum, UIManager.GodNum, UIManager.CoinMagnetNum, PlayerManager.playerGoldNum });
         Assert.Equal("X 12", shop.currentLevel[0].text);
+        Click(shop, "UpgradeButton", "UpgradeButton5");   // no fifth prop
+        Click(shop, "UpgradeButton", "UpgradeButton6");
+        Assert.Equal("变身雷神", shop.showInfo[0].text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ShopsOpenInEnglishWithTheirPropCounts()
+    {
+        UIManager.currentLang = "English";
+        var shop = Open<GameShop>(S.SelectTank, S.Shop02);
+        var levelShop = Open<LevelShop>();
+        foreach (var labels in new[] { shop.propBuyCountLabelList, levelShop.propBuyCountLabelList })
+            Assert.Equal(new[] { "X5", "X3", "X5", "X2" }, labels.GetRange(0, 4).ConvertAll(l => l.text));
+        Assert.Equal("Bomb ", shop.showInfo[0].text);
         NoExceptions();
     }
 
