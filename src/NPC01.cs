@@ -1,12 +1,19 @@
 /*
- * Turns the flower on only while the player is within 5 units, sets flower.num to 5 for bosses,
- * and switches the flower off whenever the game is not playing.
+ * Turns the flower on only while the player is within 5 units, sets flower.num to 5 for bosses
+ * (and back to its own count for a normal foe), and switches the flower off whenever the game is not
+ * playing.
  */
 using UnityEngine;
 
 public class NPC01 : NPC
 {
 	public Flower01 flower;
+	private int flowerNum;
+	
+	void Awake()
+	{
+		flowerNum = flower.num;
+	}
 	
 	public override void OnEnable() 
 	{
@@ -15,6 +22,10 @@ public class NPC01 : NPC
 		if(isBoss == true)
 		{
 			flower.num = 5;
+		}
+		else
+		{
+			flower.num = flowerNum;
 		}
 	}
 	

@@ -7,6 +7,12 @@ using UnityEngine;
 public class NPC02 : NPC 
 {
 	public Flower01 flower;
+	private int flowerNum;
+	
+	void Awake()
+	{
+		flowerNum = flower.num;
+	}
 	private float bombTime;
 	
 	public override void OnEnable() 
@@ -19,6 +25,10 @@ public class NPC02 : NPC
 		if(isBoss == true)
 		{
 			flower.num = 5;
+		}
+		else
+		{
+			flower.num = flowerNum;
 		}
 	}
 	
