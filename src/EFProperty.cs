@@ -305,7 +305,7 @@ public class EFProperty :F_BASE_OBJ, EFSerialize<EFProperty>
     }
     public void SetValue(string name, List<string> data)
     {
-        _SetValue<string>(name, data, EF_SYS_TYPES.EF_TYPE_LIST_FLOAT);
+        _SetValue<string>(name, data, EF_SYS_TYPES.EF_TYPE_LIST_STRING);
     }
    
     //Set Func 4
@@ -614,6 +614,7 @@ public class EFProperty :F_BASE_OBJ, EFSerialize<EFProperty>
             it.Value.data.DeepCopyToNew<F_TYPE_BASE>(out cloned_data);
             if (cloned_data != null) cloned_data.data_type = it.Value.data.data_type;
             other.SetValue_Orig<F_TYPE_BASE>(it.Value.key, cloned_data);
+            other.m_Values_Type.SetValue(it.Value.key, m_Values_Type.GetValue(it.Value.key));
         }
     }
     //

@@ -172,7 +172,7 @@ public class F_TYPE_MAP<T, Y> : F_TYPE<Dictionary<T, Y>>
     public override string TypeString() { return "F_TYPE_MAP." + typeof(T).ToString()  + "." + typeof(Y).ToString(); }
     protected override F_BASE_OBJ Clone()
     {
-		return null;
+		return new F_TYPE_MAP<T, Y>(data);
 		
     }
   
@@ -187,12 +187,15 @@ public class F_TYPE_HASH_MAP<T> : F_TYPE<StringHashMap<T, long>>
     //
     public F_TYPE_HASH_MAP(StringHashMap<T, long> v0)
     {
+        data = new StringHashMap<T, long>();
+        v0.CopyTo(ref data);
+        empty = false;
     }
     //
     public override string TypeString() { return "F_TYPE_HASH_MAP." + typeof(T).ToString(); }
     protected override F_BASE_OBJ Clone()
     {
-		return null;
+		return new F_TYPE_HASH_MAP<T>(data);
     }
 
 };

@@ -65,6 +65,20 @@ public class DataPropertyTests : TestBase
         clone.CopyTo(ref other, true);
         Same(other);
         Assert.False(other.HasKey("mine"));
+
+        var kinds = new EFProperty();
+        var hash = new StringHashMap<int, long>();
+        hash.Add("gold", 5);
+        kinds.SetValue("names", new List<string> { "a" });
+        kinds.SetValue("map", new Dictionary<int, int> { { 1, 2 } });
+        kinds.SetValue("hash", hash);
+        kinds.CopyTo(ref other, true);
+        string name = null;
+        EF_SYS_TYPES kind = EF_SYS_TYPES.EF_TYPE_NONE;
+        Assert.True(other.GetValueType("names", ref name) && other.GetValueType("names", ref kind));
+        Assert.Equal(("List.System.String", EF_SYS_TYPES.EF_TYPE_LIST_STRING), (name, kind));
+        Assert.Equal(2, other.GetValue<Dictionary<int, int>>("map")[1]);
+        Assert.Equal(5, other.GetValue<StringHashMap<int, long>>("hash")["gold"]);
     }
 
     [Fact]
