@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using System.Reflection;
 using UnityEngine;
 using System.Text;
+using System.Globalization;
 //------------- Begin Access File Loader  --------------------
 public class FAccess_Loader
 {
@@ -44,6 +45,9 @@ public class FAccess_Loader
 		string xmlStr = String.Empty;
 		if (useStreamAssets == false) {
 			UnityEngine.Object t_asset = Resources.Load (filename);
+			if (t_asset == null) {
+				return false;
+			}
 			xmlStr = t_asset.ToString ();
 		} else {
 			string t_fpath = "file://" + Application.streamingAssetsPath + "/ldb/" + filename;
@@ -140,10 +144,10 @@ public class FAccess_Loader
 										string res = t_temp_strs [t_index];
 										t_p.SetValue (t_names [t_index], res);
 									} else if (type == "float") {
-										float res = (float)Convert.ToDouble (t_temp_strs [t_index]);
+										float res = (float)Convert.ToDouble (t_temp_strs [t_index], CultureInfo.InvariantCulture);
 										t_p.SetValue<float> (t_names [t_index], res);
 									} else if (type == "float2") {
-										float res = (float)Convert.ToDouble (t_temp_strs [t_index]);
+										float res = (float)Convert.ToDouble (t_temp_strs [t_index], CultureInfo.InvariantCulture);
 										F_BASE_OBJ t = new F_ATT_TYPE_T<float> (res, 0);
 										t_p.SetValue<F_ATT_TYPE_T<float>> (t_names [t_index], t);
 									} else if (type == "strvec") {
@@ -200,7 +204,7 @@ public class FAccess_Loader
 										List<float> t_ftemp = new List<float> ();
 										foreach (string ts in t_strs) {
 											if (ts.Length > 0 && ts != "none") {
-												t_ftemp.Add ((float)Convert.ToDouble (ts));
+												t_ftemp.Add ((float)Convert.ToDouble (ts, CultureInfo.InvariantCulture));
 											}
 										}
 										
@@ -345,12 +349,15 @@ public class FAccess_Loader
 										string res = t_temp_strs [t_index];
 										pool.SetValue (t_names [t_index], res);
 									} else if (type == "float") {
-										float res = (float)Convert.ToDouble (t_temp_strs [t_index]);
+										float res = (float)Convert.ToDouble (t_temp_strs [t_index], CultureInfo.InvariantCulture);
 										pool.SetValue<float> (t_names [t_index], res);
 									} else if (type == "float2") {
-										float res = (float)Convert.ToDouble (t_temp_strs [t_index]);
+										float res = (float)Convert.ToDouble (t_temp_strs [t_index], CultureInfo.InvariantCulture);
 										F_BASE_OBJ t = new F_ATT_TYPE_T<float> (res, 0);
 										pool.SetValue<F_ATT_TYPE_T<float>> (t_names [t_index], t);
+									} else if (type == "string2") {
+										F_BASE_OBJ t = new F_ATT_TYPE_STR (t_temp_strs [t_index], string.Empty);
+										pool.SetValue<F_ATT_TYPE_STR> (t_names [t_index], t);
 									} else if (type == "strvec") {
 										string[] t_strs = t_temp_strs [t_index].Split (new char[]{';', ' '});
 										List<string> t_ftemp = new List<string> ();
@@ -376,7 +383,7 @@ public class FAccess_Loader
 										List<float> t_ftemp = new List<float> ();
 										foreach (string ts in t_strs) {
 											if (ts.Length > 0 && ts != "none") {
-												t_ftemp.Add ((float)Convert.ToDouble (ts));
+												t_ftemp.Add ((float)Convert.ToDouble (ts, CultureInfo.InvariantCulture));
 											}
 										}
 										List<float> t_fstrs = t_ftemp;
@@ -410,7 +417,8 @@ public class FAccess_Loader
 		Dictionary<Int64, StringHashMapST<string>> t_type_map = null;
 		pool.GetDataPTR (out t_data_map, out t_type_map);
 
-		XmlElement XEBook = xmlDoc.CreateElement (string.Empty, "Workbook", string.Empty);
+		string t_ns = "urn:schemas-microsoft-com:office:spreadsheet";
+		XmlElement XEBook = xmlDoc.CreateElement (string.Empty, "Workbook", t_ns);
 		XEBook.SetAttribute ("xmlns", "urn:schemas-microsoft-com:office:spreadsheet");
 		XEBook.SetAttribute ("xmlns:o", "urn:schemas-microsoft-com:office:office");
 		XEBook.SetAttribute ("xmlns:x", "urn:schemas-microsoft-com:office:excel");
@@ -419,28 +427,28 @@ public class FAccess_Loader
 		xmlDoc.AppendChild (XEBook);
 		
 		//sheet部分
-		XmlElement XESheet = xmlDoc.CreateElement (string.Empty, "Worksheet", string.Empty);
+		XmlElement XESheet = xmlDoc.CreateElement (string.Empty, "Worksheet", t_ns);
 
 		XEBook.AppendChild (XESheet);
-		XmlElement XEROOT_Table = xmlDoc.CreateElement (string.Empty, "Table", string.Empty);
+		XmlElement XEROOT_Table = xmlDoc.CreateElement (string.Empty, "Table", t_ns);
 		XESheet.AppendChild (XEROOT_Table);
 		
 
-		XmlElement XERow = xmlDoc.CreateElement (string.Empty, "Row", string.Empty);
+		XmlElement XERow = xmlDoc.CreateElement (string.Empty, "Row", t_ns);
 		XEROOT_Table.AppendChild (XERow);
 		foreach (KeyValuePair<Int64, StringHashMapST<string>> typekv in t_type_map) {
-			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", string.Empty);
+			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", t_ns);
 			XERow.AppendChild (XECell);
-			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", string.Empty);
+			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", t_ns);
 			XECell.AppendChild (XEData);
 			XEData.InnerText = typekv.Value.key;
 		}
-		XmlElement XERow2 = xmlDoc.CreateElement (string.Empty, "Row", string.Empty);
+		XmlElement XERow2 = xmlDoc.CreateElement (string.Empty, "Row", t_ns);
 		XEROOT_Table.AppendChild (XERow2);
 		foreach (KeyValuePair<Int64, StringHashMapST<string>> typekv in t_type_map) {
-			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", string.Empty);
+			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", t_ns);
 			XERow2.AppendChild (XECell);
-			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", string.Empty);
+			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", t_ns);
 			XECell.AppendChild (XEData);
 			
 			//datapool属性类型的条件分支
@@ -468,22 +476,22 @@ public class FAccess_Loader
 				XEData.InnerText = "TYPE_UNKNOWN";
 			}
 		}
-		XmlElement XERow3 = xmlDoc.CreateElement (string.Empty, "Row", string.Empty);
+		XmlElement XERow3 = xmlDoc.CreateElement (string.Empty, "Row", t_ns);
 		XEROOT_Table.AppendChild (XERow3);
 		foreach (KeyValuePair<Int64, StringHashMapST<string>> typekv in t_type_map) {
-			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", string.Empty);
+			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", t_ns);
 			XERow3.AppendChild (XECell);
-			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", string.Empty);
+			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", t_ns);
 			XECell.AppendChild (XEData);
 			XEData.InnerText = "comments";
 		}
 
-		XmlElement XERow4 = xmlDoc.CreateElement (string.Empty, "Row", string.Empty);
+		XmlElement XERow4 = xmlDoc.CreateElement (string.Empty, "Row", t_ns);
 		XEROOT_Table.AppendChild (XERow4);
 		foreach (KeyValuePair<Int64, StringHashMapST<string>> typekv in t_type_map) {
-			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", string.Empty);
+			XmlElement XECell = xmlDoc.CreateElement (string.Empty, "Cell", t_ns);
 			XERow4.AppendChild (XECell);
-			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", string.Empty);
+			XmlElement XEData = xmlDoc.CreateElement (string.Empty, "Data", t_ns);
 			XECell.AppendChild (XEData);
 			
 			//datapool值的条件分支
@@ -494,7 +502,7 @@ public class FAccess_Loader
 				XEData.InnerText = t_value.ToString ();
 			} else if (typekv.Value.data == "System.Single") {
 				float t_value = pool.GetValue<float> (typekv.Value.key);
-				XEData.InnerText = t_value.ToString ();
+				XEData.InnerText = t_value.ToString (CultureInfo.InvariantCulture);
 			} else if (typekv.Value.data == "System.String") {
 				string t_value = pool.GetValue<string> (typekv.Value.key);
 				XEData.InnerText = t_value;
@@ -509,7 +517,7 @@ public class FAccess_Loader
 				List<float> t_value = pool.GetValue<List<float>> (typekv.Value.key);
 				string t_str = string.Empty;
 				foreach (float i32 in t_value) {
-					t_str += i32.ToString () + ";";
+					t_str += i32.ToString (CultureInfo.InvariantCulture) + ";";
 				}
 				XEData.InnerText = t_str;
 			} else if (typekv.Value.data == "List.System.String") {
@@ -524,7 +532,7 @@ public class FAccess_Loader
 				XEData.InnerText = t_value.base_data.ToString ();
 			} else if (typekv.Value.data == "F_ATT_TYPE_T.System.Single") {
 				F_ATT_TYPE_T<float> t_value = pool.GetValue<F_ATT_TYPE_T<float>> (typekv.Value.key);
-				XEData.InnerText = t_value.base_data.ToString ();
+				XEData.InnerText = t_value.base_data.ToString (CultureInfo.InvariantCulture);
 			} else if (typekv.Value.data == "F_ATT_TYPE_T.System.String") {
 				F_ATT_TYPE_STR t_value = pool.GetValue<F_ATT_TYPE_STR> (typekv.Value.key);
 				XEData.InnerText = t_value.base_data;

@@ -1,11 +1,22 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Xunit.Sdk;
 
 public class DataTableTests : TestBase
 {
+    // The test runs on a phone whose language writes decimals with a comma (1,5).
+    class CommaLocaleAttribute : BeforeAfterTestAttribute
+    {
+        CultureInfo culture;
+        public override void Before(MethodInfo test) { culture = CultureInfo.CurrentCulture; CultureInfo.CurrentCulture = new CultureInfo("de-DE"); }
+        public override void After(MethodInfo test) { CultureInfo.CurrentCulture = culture; }
+    }
+
     // An Excel 2003 XML workbook: rows of cells separated by '|'.
     static string Book(params string[] rows)
     {
@@ -26,7 +37,7 @@ public class DataTableTests : TestBase
         Assert.Same(data, Add<DataManager>("Other").GetLevelData());
     }
 
-    [Fact]
+    [Fact, CommaLocale]
     public void EveryColumnTypeReadsBackAndRowsWithAnEmptyCellAreSkipped()
     {
         string dir = Path.Combine(saveFolder, "Resources"), old = Application.dataPath;
@@ -55,7 +66,7 @@ public class DataTableTests : TestBase
         Assert.Null(data.GetProperty("Name", "b"));
     }
 
-    [Fact]
+    [Fact, CommaLocale]
     public void ARowBecomesAPoolAndTurnsBackIntoTheSameRow()
     {
         var pool = new EFProperty();
