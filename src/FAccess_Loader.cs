@@ -419,7 +419,7 @@ public class FAccess_Loader
 
 		string t_ns = "urn:schemas-microsoft-com:office:spreadsheet";
 		XmlElement XEBook = xmlDoc.CreateElement (string.Empty, "Workbook", t_ns);
-		XEBook.SetAttribute ("xmlns", "urn:schemas-microsoft-com:office:spreadsheet");
+		XEBook.SetAttribute ("xmlns", t_ns);
 		XEBook.SetAttribute ("xmlns:o", "urn:schemas-microsoft-com:office:office");
 		XEBook.SetAttribute ("xmlns:x", "urn:schemas-microsoft-com:office:excel");
 		XEBook.SetAttribute ("xmlns:ss", "urn:schemas-microsoft-com:office:spreadsheet");

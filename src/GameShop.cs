@@ -101,6 +101,7 @@ public class GameShop : MonoBehaviour
         }
 
         Update();
+        propNum = new int[] { 5, 3, 5, 2 };
         if (UIManager.currentLang == UIManager.Chinese)
         {
             currentFont = UIManager.UIManagerScript.uiFont[0];   //设置字体
@@ -110,7 +111,6 @@ public class GameShop : MonoBehaviour
             propName = new string[] { "火力加倍", "终极导弹", "道具吸取", "变身雷神" };
             attributeTip = new string[] { "提示：升级炮塔提高攻击强度", "提示：升级护甲防御减少伤害", "提示：提升坦克移动速度", "提示：提升坦克攻击速度", "提示：提升坦克锁定敌人速度", "提示：提升坦克自动吸附道具范围" };
             propTip = new string[] { "一段时间内火力加倍", "对关卡内所有敌人进行攻击", "坦克自动吸附附近道具和金币", "变身雷神持续打击敌人" };
-            propNum = new int[] { 5, 3, 5, 2 };
         }
         else
         {
@@ -121,7 +121,6 @@ public class GameShop : MonoBehaviour
             propName = new string[] { "Bomb ", "Super missile", "Multiple coins", "Resurrection", "Invinciblez" };
             attributeTip = new string[] { "Tip: Upgrade Turrets increases attack power", "Tip: Upgrade Armor Defense harm reduction", "Tip: Upgrade tank movement speed", "Tip: Upgrade tank attack speed", "Tip: Enhance tank the speed of target enemy", "Tip: Upgrade props adsorption skill" };
             propTip = new string[] { "Tip: Buy enough bomb defense the enemy attack", "Tip: Bombed all enemies within the screen", "Tip: Obtained by multiple award gold", "Tip: Died after the resurrection", "Tip: Within the current level is invincible"};
-            propNum = new int[] { 5, 3, 5, 2 };
         }
 
         //设置字体

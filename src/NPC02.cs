@@ -8,12 +8,12 @@ public class NPC02 : NPC
 {
 	public Flower01 flower;
 	private int flowerNum;
+	private float bombTime;
 	
 	void Awake()
 	{
 		flowerNum = flower.num;
 	}
-	private float bombTime;
 	
 	public override void OnEnable() 
 	{
