@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using S = UIManager.UIState;
 
-// Issue 4, jobs 6-14 (the pay screen, job 5, is in MenuPurchaseTests): the gift, push, points, resurrection, reward, card and information screens.
+// The gift, push, points, resurrection, reward, card and information screens (the pay screen is in MenuPurchaseTests).
 public class MenuDialogTests : MenuTestBase
 {
     bool Saved() { return File.Exists(Path.Combine(saveFolder, "saveData.xml")); }

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using S = UIManager.UIState;
 
-// Issue 4, jobs 5 and 15: the pay screen and every purchase go to the phone's payment SDK and stay unpaid; a purchase that test
+// The pay screen and every purchase go to the phone's payment SDK and stay unpaid; a purchase that test
 // code marks paid (the SDK's success callback, IAPSucceed) grants what its product names.
 public class MenuPurchaseTests : MenuTestBase
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using S = UIManager.UIState;
 
-// Issue 4, jobs 1-4: the shop, the level select, the level shop, the tank upgrade screen and the one-key upgrade dialog.
+// The shop, the level select, the level shop, the tank upgrade screen and the one-key upgrade dialog.
 public class MenuShopTests : MenuTestBase
 {
     static PlayerManager.PlayerAttribute Tank(int i) { return PlayerManager.playerAttribute[i]; }
