@@ -460,8 +460,7 @@ public class EFProperty :F_BASE_OBJ, EFSerialize<EFProperty>
     {
         if(m_Values.ContainsKey(name))
         {
-            F_TYPE_BASE retv_ptr = m_Values[name] as F_TYPE_BASE;
-            v_type = retv_ptr.data_type; 
+            v_type = m_Values[name].data_type; 
             return true;
         }
         //

@@ -29,10 +29,8 @@ public class FAccess_Loader
 	public string	LoadConfigString(string filename)
 	{
 		filename = filename.ToLower ();
-		string xmlStr = string.Empty;
 		UnityEngine.Object t_asset = Resources.Load(filename);
-		xmlStr = t_asset.ToString();
-		return xmlStr;
+		return t_asset.ToString();
 	}
 
 	public bool Load(string filename, bool useStreamAssets, ref FAccess_Data loadedAccessData)
@@ -71,9 +69,9 @@ public class FAccess_Loader
 		t_nameSpaceManager.AddNamespace ("x", "urn:schemas-microsoft-com:office:excel");
 		t_nameSpaceManager.AddNamespace ("ss", "urn:schemas-microsoft-com:office:spreadsheet");
 		
-		XmlNode t_root = (XmlNode)xmlDoc.DocumentElement;
-		XmlNode t_xnl = t_root.SelectSingleNode (@"/wbk:Workbook", t_nameSpaceManager);    
-		XmlNodeList t_workSheets = t_xnl.SelectNodes ("wbk:Worksheet", t_nameSpaceManager);
+		XmlNode t_root = xmlDoc.DocumentElement;
+		XmlNode t_workbook = t_root.SelectSingleNode (@"/wbk:Workbook", t_nameSpaceManager);    
+		XmlNodeList t_workSheets = t_workbook.SelectNodes ("wbk:Worksheet", t_nameSpaceManager);
 		XmlNodeList t_tablexnl = null;
 		if (t_workSheets.Count > 0) {
 			t_tablexnl = t_workSheets [0].SelectNodes ("wbk:Table", t_nameSpaceManager);
@@ -163,8 +161,7 @@ public class FAccess_Loader
 											}
 										}
 										
-										List<string> t_fstrs = t_ftemp;
-										t_p.SetValue (t_names [t_index], t_fstrs);
+										t_p.SetValue (t_names [t_index], t_ftemp);
 									} else if (type == "intvec") {
 										string t_str = t_temp_strs [t_index];
 										t_str = t_str.Replace ("\n", string.Empty);
@@ -178,8 +175,7 @@ public class FAccess_Loader
 											}
 										}
 										
-										List<int> t_fstrs = t_ftemp;
-										t_p.SetValue (t_names [t_index], t_fstrs);
+										t_p.SetValue (t_names [t_index], t_ftemp);
 									} else if (type == "longvec") {
 										string t_str = t_temp_strs [t_index];
 										t_str = t_str.Replace ("\n", string.Empty);
@@ -193,8 +189,7 @@ public class FAccess_Loader
 											}
 										}
 										
-										List<Int64> t_fstrs = t_ftemp;
-										t_p.SetValue<Int64> (t_names [t_index], t_fstrs);
+										t_p.SetValue<Int64> (t_names [t_index], t_ftemp);
 									} else if (type == "floatvec") {
 										string t_str = t_temp_strs [t_index];
 										t_str = t_str.Replace ("\n", string.Empty);
@@ -208,8 +203,7 @@ public class FAccess_Loader
 											}
 										}
 										
-										List<float> t_fstrs = t_ftemp;
-										t_p.SetValue (t_names [t_index], t_fstrs);
+										t_p.SetValue (t_names [t_index], t_ftemp);
 									}
 								} catch (Exception) {
 								}
@@ -290,9 +284,9 @@ public class FAccess_Loader
 		t_nameSpaceManager.AddNamespace ("x", "urn:schemas-microsoft-com:office:excel");
 		t_nameSpaceManager.AddNamespace ("ss", "urn:schemas-microsoft-com:office:spreadsheet");
 		
-		XmlNode t_root = (XmlNode)xmlDoc.DocumentElement;
-		XmlNode t_xnl = t_root.SelectSingleNode (@"/wbk:Workbook", t_nameSpaceManager);    
-		XmlNodeList t_workSheets = t_xnl.SelectNodes ("wbk:Worksheet", t_nameSpaceManager);
+		XmlNode t_root = xmlDoc.DocumentElement;
+		XmlNode t_workbook = t_root.SelectSingleNode (@"/wbk:Workbook", t_nameSpaceManager);    
+		XmlNodeList t_workSheets = t_workbook.SelectNodes ("wbk:Worksheet", t_nameSpaceManager);
 		XmlNodeList t_tablexnl = null;
 		if (t_workSheets.Count > 0) {
 			t_tablexnl = t_workSheets [0].SelectNodes ("wbk:Table", t_nameSpaceManager);
@@ -366,8 +360,7 @@ public class FAccess_Loader
 												t_ftemp.Add (ts);
 											}
 										}
-										List<string> t_fstrs = t_ftemp;
-										pool.SetValue (t_names [t_index], t_fstrs);
+										pool.SetValue (t_names [t_index], t_ftemp);
 									} else if (type == "longvec") {
 										string[] t_strs = t_temp_strs [t_index].Split (new char[]{';', ' '});
 										List<Int64> t_ftemp = new List<Int64> ();
@@ -376,8 +369,7 @@ public class FAccess_Loader
 												t_ftemp.Add (Convert.ToInt64 (ts));
 											}
 										}
-										List<Int64> t_fstrs = t_ftemp;
-										pool.SetValue<Int64> (t_names [t_index], t_fstrs);
+										pool.SetValue<Int64> (t_names [t_index], t_ftemp);
 									} else if (type == "floatvec") {
 										string[] t_strs = t_temp_strs [t_index].Split (new char[]{';', ' '});
 										List<float> t_ftemp = new List<float> ();
@@ -386,8 +378,7 @@ public class FAccess_Loader
 												t_ftemp.Add ((float)Convert.ToDouble (ts, CultureInfo.InvariantCulture));
 											}
 										}
-										List<float> t_fstrs = t_ftemp;
-										pool.SetValue (t_names [t_index], t_fstrs);
+										pool.SetValue (t_names [t_index], t_ftemp);
 									}
 								} catch (Exception) {
 								}
@@ -516,15 +507,15 @@ public class FAccess_Loader
 			} else if (typekv.Value.data == "List.System.Single") {
 				List<float> t_value = pool.GetValue<List<float>> (typekv.Value.key);
 				string t_str = string.Empty;
-				foreach (float i32 in t_value) {
-					t_str += i32.ToString (CultureInfo.InvariantCulture) + ";";
+				foreach (float f in t_value) {
+					t_str += f.ToString (CultureInfo.InvariantCulture) + ";";
 				}
 				XEData.InnerText = t_str;
 			} else if (typekv.Value.data == "List.System.String") {
 				List<string> t_value = pool.GetValue<List<string>> (typekv.Value.key);
 				string t_str = string.Empty;
-				foreach (string i32 in t_value) {
-					t_str += i32 + ";";
+				foreach (string s in t_value) {
+					t_str += s + ";";
 				}
 				XEData.InnerText = t_str;
 			} else if (typekv.Value.data == "F_ATT_TYPE_T.System.Int64") {
@@ -554,21 +545,19 @@ public class FAccess_Loader
 	
 	public static string XMLSerializeData<T> (T obj)
 	{
-		string ostr = string.Empty;
 		
 		XmlSerializer xml = new XmlSerializer (typeof(T));
-		MemoryStream m_str = new MemoryStream ();
-		xml.Serialize (m_str, obj);
-		ostr = Encoding.UTF8.GetString (m_str.ToArray ());
-		return ostr;
+		MemoryStream stream = new MemoryStream ();
+		xml.Serialize (stream, obj);
+		return Encoding.UTF8.GetString (stream.ToArray ());
 	}
 	
 	public static void XMLDeserializeData<T> (string xml_str, ref T obj)
 	{
 		
 		XmlSerializer xml = new XmlSerializer (typeof(T));
-		MemoryStream ii = new MemoryStream (Encoding.UTF8.GetBytes (xml_str));
-		obj = (T)xml.Deserialize (ii);		
+		MemoryStream stream = new MemoryStream (Encoding.UTF8.GetBytes (xml_str));
+		obj = (T)xml.Deserialize (stream);		
 	}
 
 

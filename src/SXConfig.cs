@@ -67,8 +67,7 @@ public class F_TYPE_BASE : F_BASE_OBJ
     public override string TypeString() { return "F_TYPE_BASE"; }
 	protected override F_BASE_OBJ Clone()
 	{
-		F_TYPE_BASE baseT = new F_TYPE_BASE ();
-		return baseT;	
+		return new F_TYPE_BASE ();
 	}
 };
 //
@@ -128,8 +127,7 @@ public class F_TYPE_C<T> : F_TYPE<T> where T :F_BASE_OBJ
     public override string TypeString() { return "F_TYPE_C." + data.TypeString(); }
     protected override F_BASE_OBJ Clone()
     {
-		F_TYPE_C<T> return_ball = new F_TYPE_C<T>(data);
-		return return_ball;
+		return new F_TYPE_C<T>(data);
     }
 };
 //
@@ -150,8 +148,7 @@ public class F_TYPE_LIST<T> : F_TYPE<List<T>>
     public override string TypeString() { return "F_TYPE_LIST." + typeof(T).ToString(); }
     protected override F_BASE_OBJ Clone()
     {
-		F_TYPE_LIST<T> return_ball = new F_TYPE_LIST<T>(data);
-		return return_ball;
+		return new F_TYPE_LIST<T>(data);
     }
 };
 
@@ -216,8 +213,7 @@ public class F_TYPE_STR : F_TYPE<string>
     public override string TypeString() { return "F_TYPE_STR"; }
     protected override F_BASE_OBJ Clone()
     {
-		F_TYPE_STR return_ball = new F_TYPE_STR(data);
-		return return_ball;
+		return new F_TYPE_STR(data);
     }
 };
 //
@@ -266,8 +262,7 @@ public class F_ATT_TYPE_T<T> : F_ATT_TYPE<T> where T:struct
     public override string TypeString() { return "F_ATT_TYPE_T." + typeof(T).ToString(); }
 	protected override F_BASE_OBJ Clone()
 	{
-		F_ATT_TYPE_T<T> return_ball = new F_ATT_TYPE_T<T>(base_data, fix_data);
-		return return_ball;
+		return new F_ATT_TYPE_T<T>(base_data, fix_data);
 	}
 	
 };
@@ -292,8 +287,7 @@ public class F_ATT_TYPE_STR : F_ATT_TYPE<string>
     public override string TypeString() { return "F_ATT_TYPE_T." + typeof(string).ToString(); }
 	protected override F_BASE_OBJ Clone()
 	{
-		F_ATT_TYPE_STR return_ball = new F_ATT_TYPE_STR(base_data, fix_data);
-		return return_ball;
+		return new F_ATT_TYPE_STR(base_data, fix_data);
 	}
 };
 //
@@ -304,10 +298,8 @@ public class StringUtility
     public static long StringHash_1(string str)
     {
         long v = 0;
-        char c;
-        foreach (var it in str)
+        foreach (char c in str)
         {
-            c = it;
             long value = (v << 4) + c;
             long g = value & 0xF0000000L;
             if (g != 0)
@@ -323,8 +315,7 @@ public class StringUtility
     //
     public static long StringHash_64bit_M2(string str)
     {
-        long v = str.GetHashCode();
-        return v;
+        return str.GetHashCode();
     }
 }
 public class FHashMap<KEY,VALUE> : F_BASE_OBJ
@@ -545,8 +536,7 @@ public class StringHashMap<VALUE,TWRAPPER> : FHashMap<Int64,StringHashMapST<VALU
     {
         if (other != null)
         {
-            var m = _DataPTR();
-            foreach (var it in m)
+            foreach (var it in _DataPTR())
             {
                 other.Set(it.Value.key, it.Value.data);
             }

@@ -22,11 +22,11 @@ public class SequenceMap : MonoBehaviour {
                 index = 0;
             }
             Vector2 scale = new Vector2(1f / h, 1f / l);
-            int row = index % h;
-            int col = index / h;
+            int col = index % h;
+            int row = index / h;
             // Frames count from the top left: with h 4, l 2 and index 5, row is 1 and col is 1,
             // giving scale (0.25, 0.5) and offset (0.25, 0).
-            Vector2 offset = new Vector2(row * scale.x, 1 - scale.y - col * scale.y);
+            Vector2 offset = new Vector2(col * scale.x, 1 - scale.y - row * scale.y);
             material.SetTextureOffset("_MainTex", offset);
             material.SetTextureScale("_MainTex", scale);
 
