@@ -5,7 +5,6 @@ public class InvEquipment : MonoBehaviour
 {
     InvGameItem[] mItems;
 
-
     public InvGameItem Equip(InvGameItem item)
     {
         if (item == null || item.baseItem == null) return item;

@@ -14,7 +14,6 @@ public class InvGameItem
 
     public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
 
-
     public InvBaseItem baseItem
     {
         get

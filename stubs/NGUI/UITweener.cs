@@ -13,7 +13,6 @@ public abstract class UITweener : MonoBehaviour
     int mDir = 1;
     float mWait;
 
-
     public void AddOnFinished(GameObject target, string method)
     {
         finishTargets.Add(target);
@@ -53,7 +52,6 @@ public abstract class UITweener : MonoBehaviour
         mDir = forward ? 1 : -1;
         enabled = true;
     }
-
 
     public void PlayReverse() { Play(false); }
 
