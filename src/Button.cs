@@ -60,11 +60,11 @@ public class Button : MonoBehaviour {
 		gui.pixelInset = new Rect(-Screen.width * 0.215f, Screen.height * 0.09f, Screen.width * rectScale, 
 				Screen.width * rectScale);
 
-		int type = (int)buttonType;
-		if(type < buttonPosArry.Length && type < buttonSideArry.Length)
+		int typeIndex = (int)buttonType;
+		if(typeIndex < buttonPosArry.Length && typeIndex < buttonSideArry.Length)
 		{
-			gui.pixelInset = new Rect(Screen.width * buttonPosArry[type].x, Screen.height * buttonPosArry[type].y, 
-				Screen.width * buttonSideArry[type], Screen.width * buttonSideArry[type]);
+			gui.pixelInset = new Rect(Screen.width * buttonPosArry[typeIndex].x, Screen.height * buttonPosArry[typeIndex].y, 
+				Screen.width * buttonSideArry[typeIndex], Screen.width * buttonSideArry[typeIndex]);
 		}
 
 		if(scaleGui != null)

@@ -254,10 +254,10 @@ public class FlopCard : MonoBehaviour
 		int gold = Global.gameOverCardGold;//获取游戏最开始随机的金币数量
 		//根据假定的配比，获取每次翻牌结果的数值
 		randomGoldList.Clear();
-		int gold1 = (int)Random.Range((float)gold * 0.005f, (float)gold * 0.01f);
-		int gold2 = (int)Random.Range((float)gold * 0.01f, (float)gold * 0.02f);
-		int gold3 = (int)Random.Range((float)gold * 0.015f, (float)gold * 0.017f);
-		int gold4 = (int)Random.Range((float)gold * 0.28f, (float)gold * 0.3f);
+		int gold1 = (int)Random.Range(gold * 0.005f, gold * 0.01f);
+		int gold2 = (int)Random.Range(gold * 0.01f, gold * 0.02f);
+		int gold3 = (int)Random.Range(gold * 0.015f, gold * 0.017f);
+		int gold4 = (int)Random.Range(gold * 0.28f, gold * 0.3f);
 
 		int gold6 = gold - gold1 - gold2 - gold3 - gold4;
 
@@ -419,10 +419,10 @@ public class FlopCard : MonoBehaviour
 		if(cardState == CARD_STATE.CARDS_WAITPLAYER)
 		{
 			//玩家点击选中指定的卡牌
-			string gameObjectName = go.name.Substring(go.name.Length - 1);
+			string cardNumber = go.name.Substring(go.name.Length - 1);
 
 			//选中的卡片索引
-			int selectCardIndex = int.Parse(gameObjectName);
+			int selectCardIndex = int.Parse(cardNumber);
 			selectCardIndex--;
 
 			//选择随机的一个卡牌显示其内容

@@ -180,13 +180,13 @@ public class GameShop : MonoBehaviour
                 {
                     UIManager.gameState = UIManager.GameState.run;
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.run);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 
                 }
                 else if (UIManager.preUiState == UIManager.UIState.GameFail)   //从复活模式返回时
                 {
                      UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GameFail);
-                     NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                     NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 
                 }
 
@@ -214,13 +214,13 @@ public class GameShop : MonoBehaviour
                 {
                     UIManager.gameState = UIManager.GameState.run;
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.run);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 
                 }
                 else if (UIManager.preUiState == UIManager.UIState.GameFail)   //从复活模式返回时
                 {
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GameFail);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 
                 }
                 NGUITools.Destroy(this.gameObject);
@@ -854,10 +854,10 @@ public class GameShop : MonoBehaviour
 
     void SelectProp(GameObject obj)
     {
-        string indeStr = obj.name.Substring(obj.name.Length - 2);
-        int ind = 0;
-        int.TryParse(indeStr, out ind);
-        selectProp = ind;
+        string indexStr = obj.name.Substring(obj.name.Length - 2);
+        int index = 0;
+        int.TryParse(indexStr, out index);
+        selectProp = index;
         SetSelectPropHighLight();
     }
 

@@ -62,12 +62,12 @@ public class GiftBox : MonoBehaviour
                 {
                     UIManager.gameState = UIManager.GameState.run;
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.run);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
                 }
                  else if (UIManager.preUiState == UIManager.UIState.GameFail)
                 {
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GameFail);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
                 }
 				NGUITools.Destroy(gameObject);
                 break;

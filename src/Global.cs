@@ -129,22 +129,21 @@ public class Global:MonoBehaviour{
 		StreamWriter sw;
 		//创建xml xml的序列化
 		string xml = SerializeObject(gameData);
-		FileInfo t = new FileInfo(Application.persistentDataPath+"//saveData.xml");
-		if(!t.Exists)
+		FileInfo file = new FileInfo(Application.persistentDataPath+"//saveData.xml");
+		if(!file.Exists)
 		{
 			//如果路径不存在文件 创建文件
-			sw = t.CreateText(); 
+			sw = file.CreateText(); 
 		}
 		else
 		{
 			//如果存在文件则删除
-			t.Delete();
+			file.Delete();
 			//创建文件
-			sw = t.CreateText();
+			sw = file.CreateText();
 		}
 		//创造加密
-		string code = xml;
-		xml = AES.Encrypt(code,AES.key,AES.kv);
+		xml = AES.Encrypt(xml,AES.key,AES.kv);
 		//加密过的写入到sw 文件
 		sw.Write(xml);	
 		//写数据
@@ -156,14 +155,13 @@ public class Global:MonoBehaviour{
 	private void ParsingSaveData(out SaveData data, string fileName) { 
 		StreamReader sr = File.OpenText(fileName);
 		//文件结构
-		string a = sr.ReadToEnd();
+		string xml = sr.ReadToEnd();
 		sr.Close();
 		//先进行解密进行解密
-		string code = a;
 		//加密是自己创造一个key
-		a = AES.Decrypt(code,AES.key,AES.kv);
+		xml = AES.Decrypt(xml,AES.key,AES.kv);
 		// 再进行反序列化
-		data = (SaveData)DeserializeObject(a);
+		data = (SaveData)DeserializeObject(xml);
 	}
 	//序列化
 	private string SerializeObject(object pObject) {
@@ -192,8 +190,7 @@ public class Global:MonoBehaviour{
 			return xs.Deserialize(mStream);
 		}
 		catch(Exception){
-			SaveData d = new SaveData();
-			return d;
+			return new SaveData();
 		}
 	}
 	

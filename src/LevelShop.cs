@@ -173,11 +173,11 @@ public class LevelShop : MonoBehaviour
 				{
 					UIManager.gameState = UIManager.GameState.run;
 					UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.run);
-					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 				}else if(UIManager.preUiState == UIManager.UIState.GameFail)
 				{
 					UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GameFail);
-					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 				}
 			}
 			NGUITools.Destroy (gameObject);
@@ -206,11 +206,11 @@ public class LevelShop : MonoBehaviour
 				{
 					UIManager.gameState = UIManager.GameState.run;
 					UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.run);
-					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 				}else if(UIManager.preUiState == UIManager.UIState.GameFail)
 				{
 					UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GameFail);
-					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+					NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
 				}
 			}
 			NGUITools.Destroy (gameObject);
@@ -421,8 +421,7 @@ public class LevelShop : MonoBehaviour
 		}
 		for(int i = 0;i < showTankPrefab.Length; i++ )
 		{
-			GameObject currentShowTankTemp = Instantiate(showTankPrefab[i]) as GameObject;
-			showTankList.Add(currentShowTankTemp);
+			showTankList.Add(Instantiate(showTankPrefab[i]) as GameObject);
 		}
 	}
 
@@ -729,9 +728,9 @@ public class LevelShop : MonoBehaviour
 	}
 	void SelectPlayTank(GameObject obj)
 	{
-		string n = obj.name.Substring(obj.name.Length-2);
+		string indexStr = obj.name.Substring(obj.name.Length-2);
 		int index = 0;
-		int.TryParse(n,out index);
+		int.TryParse(indexStr,out index);
 		selectTankIndex = index;
 		ShowSelectTank();
 		Debug.Log(selectTankIndex);
@@ -868,9 +867,9 @@ public class LevelShop : MonoBehaviour
 	}
 	void SelectProp(GameObject obj)
 	{
-		string n = obj.name.Substring(obj.name.Length-2);
+		string indexStr = obj.name.Substring(obj.name.Length-2);
 		int index = 0;
-		int.TryParse(n,out index);
+		int.TryParse(indexStr,out index);
 		selectProp = index;
 		SetSelectPropHighLight();
 	}

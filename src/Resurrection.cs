@@ -81,7 +81,7 @@ public class Resurrection : MonoBehaviour {
             UIManager.giftBoxPushID = 3;
         }
         UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GiftBoxPush);
-        NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[8].menu.gameObject);
+        NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.run].menu.gameObject);
         NGUITools.Destroy(gameObject);
         Time.timeScale = 1f;
     }

@@ -9,7 +9,6 @@ public class UIManager : MonoBehaviour
 {
     public enum GameState { MainMenu, Playing, Pause, GameOver, menu = MainMenu, run = Playing, StartGame = Playing, GameMode = Playing }
 
-    // Shop02 is 1 and run is 8: the shops destroy currentMenu[1], Resurrection currentMenu[8].
     public enum UIState { MainMenu, Shop02, SelectTank, SelectLevel, KeyUpgrade, Pay, GoldPush, BG01, run, GameFail, Resurrection, GamePointBuy, GiftBoxPush }
 
     public struct MenuItem

@@ -106,10 +106,10 @@ public class UpgradeTank : MonoBehaviour {
                 } else if (UIManager.preUiState == UIManager.UIState.run) {
                     UIManager.gameState = UIManager.GameState.run;
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.run);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
                 } else if (UIManager.preUiState == UIManager.UIState.GameFail) {
                     UIManager.UIManagerScript.UpdateMenu(UIManager.UIState.GameFail);
-                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[1].menu.gameObject);
+                    NGUITools.Destroy(UIManager.UIManagerScript.currentMenu[(int)UIManager.UIState.Shop02].menu.gameObject);
                 }
                 NGUITools.Destroy(gameObject);
                 break;
