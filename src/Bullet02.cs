@@ -4,10 +4,6 @@ public class Bullet02 : BulletAttribute
 {
 	private Quaternion rotate;
 
-	public Bullet02()
-	{
-	}
-
 	private void Update()
 	{
 		if (UIManager.gameState != UIManager.GameState.Pause)

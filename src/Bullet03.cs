@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Bullet03 : BulletAttribute
 {
-	public Bullet03()
-	{
-	}
-
 	public override void OnEnable()
 	{
 		base.OnEnable();

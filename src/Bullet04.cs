@@ -8,10 +8,6 @@ public class Bullet04 : BulletAttribute
 
 	public float h = 1f;
 
-	public Bullet04()
-	{
-	}
-
 	public override void OnEnable()
 	{
 		base.OnEnable();

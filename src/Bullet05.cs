@@ -6,10 +6,6 @@ public class Bullet05 : BulletAttribute
 
 	private float startSpeed;
 
-	public Bullet05()
-	{
-	}
-
 	private void Awake()
 	{
 		this.startSpeed = base.speed;

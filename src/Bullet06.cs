@@ -6,10 +6,6 @@ public class Bullet06 : BulletAttribute
 
 	private bool getTar;
 
-	public Bullet06()
-	{
-	}
-
 	public override void OnEnable()
 	{
 		base.OnEnable();

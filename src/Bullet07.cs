@@ -4,10 +4,6 @@ public class Bullet07 : BulletAttribute
 {
 	private Vector3 pos;
 
-	public Bullet07()
-	{
-	}
-
 	private void Update()
 	{
 		if (UIManager.gameState != UIManager.GameState.Pause)

@@ -24,10 +24,6 @@ public class BulletAttribute : MonoBehaviour
 
 	public float destroyTime = 1f;
 
-	public BulletAttribute()
-	{
-	}
-
 	public void Start()
 	{
 		if (this.thisTrans == null)

@@ -24,10 +24,6 @@ public class Parameter
 	public Transform gunCarriage;
 
 	public float gunRotateSpeed = 80f;
-
-	public Parameter()
-	{
-	}
 }
 
 public class BulletFlower : MonoBehaviour
@@ -39,10 +35,6 @@ public class BulletFlower : MonoBehaviour
 	private GameObject _thisObj;
 
 	private bool _isShoot = true;
-
-	public BulletFlower()
-	{
-	}
 
 	private void GunCarriageRotate1()
 	{

@@ -8,10 +8,6 @@ public class CameraShake : MonoBehaviour
 
 	private float t;
 
-	public CameraShake()
-	{
-	}
-
 	private void OnEnable()
 	{
 		this.t = 0f;

@@ -8,10 +8,6 @@ public class ChangeSpriteSize : MonoBehaviour
 
 	public Vector3 sizeEN;
 
-	public ChangeSpriteSize()
-	{
-	}
-
 	public void Change()
 	{
 		if (UIManager.currentLang == "Chinese")

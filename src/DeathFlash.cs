@@ -6,10 +6,6 @@ public class DeathFlash : MonoBehaviour
 
 	private float a;
 
-	public DeathFlash()
-	{
-	}
-
 	private void Update()
 	{
 		if (UIManager.gameState == UIManager.GameState.GameMode)

@@ -31,10 +31,6 @@ public class ElectricityBullet : MonoBehaviour
 
 	private GameObject[] HitEnemy = new GameObject[5];
 
-	public ElectricityBullet()
-	{
-	}
-
 	private void Start()
 	{
 		this._thisTransform = base.transform;

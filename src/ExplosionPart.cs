@@ -11,8 +11,4 @@ public class ExplosionPart
 	public bool hqOnly;
 
 	public float yOffset;
-
-	public ExplosionPart()
-	{
-	}
 }

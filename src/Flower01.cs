@@ -7,10 +7,6 @@ public class Flower01 : FlowerAttribute
 
 	public int num = 1;
 
-	public Flower01()
-	{
-	}
-
 	public override IEnumerator Flower()
 	{
 		yield return new WaitForSeconds(this.startDelay);

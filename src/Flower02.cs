@@ -11,10 +11,6 @@ public class Flower02 : FlowerAttribute
 
 	public int num = 1;
 
-	public Flower02()
-	{
-	}
-
 	public override IEnumerator Flower()
 	{
 		yield return new WaitForSeconds(this.startDelay);

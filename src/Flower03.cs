@@ -13,10 +13,6 @@ public class Flower03 : FlowerAttribute
 
 	public float angle = 30f;
 
-	public Flower03()
-	{
-	}
-
 	public override IEnumerator Flower()
 	{
 		yield return new WaitForSeconds(this.startDelay);

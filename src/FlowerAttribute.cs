@@ -13,10 +13,6 @@ public class FlowerAttribute : MonoBehaviour
 
 	public float durationTime = 0.5f;
 
-	public FlowerAttribute()
-	{
-	}
-
 	public virtual IEnumerator Flower()
 	{
 		yield return new WaitForSeconds(0f);

@@ -29,10 +29,6 @@ public class Line : MonoBehaviour
 
 	private float t;
 
-	public Line()
-	{
-	}
-
 	private void ChangeMesh(Vector3 vec)
 	{
 		this.newVertices[0] = this.point[0].position - vec;

@@ -11,10 +11,6 @@ public class MuzzleFlashAnimate : MonoBehaviour
 
 	private Transform _thisTransform;
 
-	public MuzzleFlashAnimate()
-	{
-	}
-
 	private void Start()
 	{
 		this._thisTransform = base.transform;

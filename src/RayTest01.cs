@@ -12,10 +12,6 @@ public class RayTest01 : MonoBehaviour
 
 	private LayerMask layer;
 
-	public RayTest01()
-	{
-	}
-
 	private void Start()
 	{
 		this.thisTrans = base.transform;

@@ -12,10 +12,6 @@ public class RayTest02 : MonoBehaviour
 
 	private LayerMask layer;
 
-	public RayTest02()
-	{
-	}
-
 	private void Start()
 	{
 		this.thisTrans = base.transform;

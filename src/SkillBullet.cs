@@ -8,10 +8,6 @@ public class SkillBullet : MonoBehaviour
 
 	private Transform _thisTransform;
 
-	public SkillBullet()
-	{
-	}
-
 	private void Start()
 	{
 		if (this._thisTransform == null)

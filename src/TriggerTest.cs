@@ -4,10 +4,6 @@ public class TriggerTest : MonoBehaviour
 {
 	public BulletAttribute att;
 
-	public TriggerTest()
-	{
-	}
-
 	private void OnTriggerEnter(Collider other)
 	{
 		if (other.tag == "Enemy")
