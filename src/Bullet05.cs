@@ -39,8 +39,8 @@ public class Bullet05 : BulletAttribute
 			{
 				if (this.t > 3f && this.t < 4f)
 				{
-					Quaternion quaternion = Quaternion.LookRotation(PlayerManager.playerTransform.position + new Vector3(0f, 1.5f, 0f) - base.thisTrans.position);
-					base.thisTrans.rotation = Quaternion.Slerp(base.thisTrans.rotation, quaternion, Time.deltaTime * 8f);
+					Quaternion lookRotation = Quaternion.LookRotation(PlayerManager.playerTransform.position + new Vector3(0f, 1.5f, 0f) - base.thisTrans.position);
+					base.thisTrans.rotation = Quaternion.Slerp(base.thisTrans.rotation, lookRotation, Time.deltaTime * 8f);
 				}
 				else if (this.t > 4f)
 				{

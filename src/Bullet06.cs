@@ -27,8 +27,8 @@ public class Bullet06 : BulletAttribute
 			}
 			if (this.target != null && this.target.gameObject.active)
 			{
-				Quaternion quaternion = Quaternion.LookRotation(this.target.position - base.thisTrans.position);
-				base.thisTrans.rotation = Quaternion.Slerp(base.thisTrans.rotation, Quaternion.Euler(0f, quaternion.eulerAngles.y, 0f), Time.deltaTime * 6f);
+				Quaternion lookRotation = Quaternion.LookRotation(this.target.position - base.thisTrans.position);
+				base.thisTrans.rotation = Quaternion.Slerp(base.thisTrans.rotation, Quaternion.Euler(0f, lookRotation.eulerAngles.y, 0f), Time.deltaTime * 6f);
 			}
 			base.thisTrans.Translate(Vector3.forward * base.speed * Time.deltaTime);
 		}

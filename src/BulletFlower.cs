@@ -40,8 +40,8 @@ public class BulletFlower : MonoBehaviour
 	{
 		if (PlayerManager.playerTransform != null)
 		{
-			Quaternion quaternion = Quaternion.LookRotation(PlayerManager.playerTransform.position - this.parameter[this.paraIndex].gunCarriage.position);
-			this.parameter[this.paraIndex].gunCarriage.rotation = Quaternion.Slerp(this.parameter[this.paraIndex].gunCarriage.rotation, Quaternion.Euler(0f, quaternion.eulerAngles.y, 0f), Time.deltaTime * 2f);
+			Quaternion lookRotation = Quaternion.LookRotation(PlayerManager.playerTransform.position - this.parameter[this.paraIndex].gunCarriage.position);
+			this.parameter[this.paraIndex].gunCarriage.rotation = Quaternion.Slerp(this.parameter[this.paraIndex].gunCarriage.rotation, Quaternion.Euler(0f, lookRotation.eulerAngles.y, 0f), Time.deltaTime * 2f);
 		}
 	}
 
@@ -58,7 +58,7 @@ public class BulletFlower : MonoBehaviour
 	private IEnumerator Shoot1()
 	{
 		yield return new WaitForSeconds(this.parameter[this.paraIndex].fireTime);
-		for (int i = 0; i < (int)this.parameter[this.paraIndex].bulletPos.Length; i++)
+		for (int i = 0; i < this.parameter[this.paraIndex].bulletPos.Length; i++)
 		{
 			if (this._thisObj.active)
 			{
@@ -74,7 +74,7 @@ public class BulletFlower : MonoBehaviour
 		yield return new WaitForSeconds(this.parameter[this.paraIndex].fireTime);
 		for (int i = 0; i < this.parameter[this.paraIndex].shootNum; i++)
 		{
-			for (int j = 0; j < (int)this.parameter[this.paraIndex].bulletPos.Length; j++)
+			for (int j = 0; j < this.parameter[this.paraIndex].bulletPos.Length; j++)
 			{
 				if (this._thisObj.active)
 				{

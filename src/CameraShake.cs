@@ -23,9 +23,9 @@ public class CameraShake : MonoBehaviour
 		this.t += Time.deltaTime;
 		if (this.t < 2f)
 		{
-			Matrix4x4 matrix4x4 = this.originalProjection;
-			matrix4x4.m12 = matrix4x4.m12 + Mathf.Sin(Time.time * 80f) * 0.05f;
-			this.thisCamera.projectionMatrix = matrix4x4;
+			Matrix4x4 projection = this.originalProjection;
+			projection.m12 = projection.m12 + Mathf.Sin(Time.time * 80f) * 0.05f;
+			this.thisCamera.projectionMatrix = projection;
 		}
 		if (this.t > 2f)
 		{

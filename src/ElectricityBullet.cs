@@ -48,8 +48,8 @@ public class ElectricityBullet : MonoBehaviour
 		if (this.bulletMesh.enabled)
 		{
 			this._thisTransform.Translate(Vector3.forward * 10f * Time.deltaTime);
-			Vector3 vector3 = this._thisTransform.position;
-			if (Time.time > this._destroyTime || vector3.x > 0.75f || vector3.x < -9.7f || vector3.z > 8.5f || vector3.z < -8.5f)
+			Vector3 pos = this._thisTransform.position;
+			if (Time.time > this._destroyTime || pos.x > 0.75f || pos.x < -9.7f || pos.z > 8.5f || pos.z < -8.5f)
 			{
 				if (this.selfDestruction != null)
 				{
@@ -86,12 +86,12 @@ public class ElectricityBullet : MonoBehaviour
 		if (UIManager.firePowerProp <= 0f)
 		{
 			this._currentDamage = this.damage + this.damage * PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsPercentage[PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsLevel];
-			this._currentDamage = this._currentDamage - this._currentDamage * (float)this.hitNum * 0.2f;
+			this._currentDamage = this._currentDamage - this._currentDamage * this.hitNum * 0.2f;
 		}
 		else
 		{
 			this._currentDamage = this.damage + this.damage * PlayerManager.playerAttribute[PlayerManager.currentTank].weaponsPercentage[10];
-			this._currentDamage = this._currentDamage - this._currentDamage * (float)this.hitNum * 0.2f;
+			this._currentDamage = this._currentDamage - this._currentDamage * this.hitNum * 0.2f;
 		}
 		obj.SendMessage("ApplyPlayDamage", this._currentDamage, SendMessageOptions.DontRequireReceiver);
 		this.hitNum++;
@@ -105,12 +105,12 @@ public class ElectricityBullet : MonoBehaviour
 
 	private void GetEnemy()
 	{
-		for (int i = 0; i < (int)this.aroundEnemy.Length; i++)
+		for (int i = 0; i < this.aroundEnemy.Length; i++)
 		{
 			if (this.CheckEnemy(this.aroundEnemy[i].gameObject))
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.linePrefab, Vector3.zero, Quaternion.identity);
-				this.line = gameObject.GetComponent<Line>();
+				GameObject lineObj = (GameObject)UnityEngine.Object.Instantiate(this.linePrefab, Vector3.zero, Quaternion.identity);
+				this.line = lineObj.GetComponent<Line>();
 				this.line.point[0] = this.preEnemy.transform;
 				this.currentEnemy = this.aroundEnemy[i].gameObject;
 				this.line.point[1] = this.currentEnemy.transform;

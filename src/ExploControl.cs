@@ -26,9 +26,9 @@ public class ExploControl : MonoBehaviour {
 
 		Destroy(gameObject, longestTime + 0.5f);
 	}
-	IEnumerator InstantiateDelayed(ExplosionPart go) 
+	IEnumerator InstantiateDelayed(ExplosionPart part) 
 	{
-		yield return new WaitForSeconds(go.delay);
-		Instantiate(go.gameObject, transform.position + Vector3.up * go.yOffset, Quaternion.identity);
+		yield return new WaitForSeconds(part.delay);
+		Instantiate(part.gameObject, transform.position + Vector3.up * part.yOffset, Quaternion.identity);
 	}
 }

@@ -14,7 +14,7 @@ public class Flower01 : FlowerAttribute
 		{
 			for (int i = 0; i < this.num; i++)
 			{
-				for (int j = 0; j < (int)this.bulletPos.Length; j++)
+				for (int j = 0; j < this.bulletPos.Length; j++)
 				{
 					ObjectBuffer.InstantiateObject(this.buffer, this.bullet, this.bulletPos[j].position, Quaternion.Euler(0f, this.bulletPos[j].eulerAngles.y, 0f));
 				}

@@ -18,9 +18,9 @@ public class Flower02 : FlowerAttribute
 		{
 			for (int i = 0; i < this.num; i++)
 			{
-				for (int j = 0; j < (int)this.bulletPos.Length; j++)
+				for (int j = 0; j < this.bulletPos.Length; j++)
 				{
-					if ((int)this.effects.Length > j)
+					if (this.effects.Length > j)
 					{
 						this.effects[j].enabled = true;
 					}

@@ -20,13 +20,13 @@ public class Flower03 : FlowerAttribute
 		{
 			for (int i = 0; i < this.num; i++)
 			{
-				for (int j = 0; (float)j < this.angleNum; j++)
+				for (int j = 0; j < this.angleNum; j++)
 				{
-					if ((int)this.effects.Length > 0)
+					if (this.effects.Length > 0)
 					{
 						this.effects[0].enabled = true;
 					}
-					ObjectBuffer.InstantiateObject(this.buffer, this.bullet, this.bulletPos[0].position, Quaternion.Euler(0f, this.bulletPos[0].eulerAngles.y + this.angle * (float)j, 0f));
+					ObjectBuffer.InstantiateObject(this.buffer, this.bullet, this.bulletPos[0].position, Quaternion.Euler(0f, this.bulletPos[0].eulerAngles.y + this.angle * j, 0f));
 				}
 				yield return new WaitForSeconds(this.numTime);
 			}

@@ -15,10 +15,10 @@ public class Hook : MonoBehaviour {
     Vector3 delta;
     RaycastHit hit;
     LayerMask layer1;
-    LayerMask layer2;
+    LayerMask playerLayer;
 	// Use this for initialization
 	void Start () {
-        layer2 = 1 << LayerMask.NameToLayer("Player");
+        playerLayer = 1 << LayerMask.NameToLayer("Player");
         anima["shoot"].speed = 0.3f;
 	}
 
@@ -68,7 +68,7 @@ public class Hook : MonoBehaviour {
 	}
 
     public void rayTest() {
-        if (Physics.Raycast(Camera.main.transform.position, thisTrans.position - Camera.main.transform.position, out hit, 100, layer2)) {
+        if (Physics.Raycast(Camera.main.transform.position, thisTrans.position - Camera.main.transform.position, out hit, 100, playerLayer)) {
             if (hit.collider.tag == "PC" && UIManager.StopMove != 0) {
                 state = true;
                 delta = PlayerManager.playerTransform.position - thisTrans.position;

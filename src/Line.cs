@@ -23,7 +23,7 @@ public class Line : MonoBehaviour
 
 	private MeshRenderer thisMeshRender;
 
-	private float a = 1f;
+	private float alpha = 1f;
 
 	private int Index;
 
@@ -56,12 +56,12 @@ public class Line : MonoBehaviour
 			{
 				this.Index = 0;
 			}
-			Vector2 vector2 = new Vector2(1f, 0.166666672f);
-			int num = this.Index % 1;
-			int num1 = this.Index / 1;
-			Vector2 vector21 = new Vector2((float)num * vector2.x, 1f - vector2.y - (float)num1 * vector2.y);
-			this.thisMeshRender.material.SetTextureOffset("_MainTex", vector21);
-			this.thisMeshRender.material.SetTextureScale("_MainTex", vector2);
+			Vector2 frameSize = new Vector2(1f, 0.166666672f);
+			int column = this.Index % 1;
+			int row = this.Index / 1;
+			Vector2 frameOffset = new Vector2(column * frameSize.x, 1f - frameSize.y - row * frameSize.y);
+			this.thisMeshRender.material.SetTextureOffset("_MainTex", frameOffset);
+			this.thisMeshRender.material.SetTextureScale("_MainTex", frameSize);
 		}
 	}
 
@@ -89,8 +89,7 @@ public class Line : MonoBehaviour
 			this.DestroyThis();
 			return;
 		}
-		string str = this.moveState;
-		if (str == "move1")
+		if (this.moveState == "move1")
 		{
 			this.point1.position = this.point[0].position;
 			this.point2.LookAt(this.point[1].position);
@@ -101,17 +100,17 @@ public class Line : MonoBehaviour
 				this.moveState = "move2";
 			}
 		}
-		else if (str == "move2")
+		else if (this.moveState == "move2")
 		{
 			this.point1.position = this.point[0].position;
 			this.point2.position = this.point[1].position;
-			this.a = this.a - Time.deltaTime * 1.5f;
-			if (this.a <= 0f)
+			this.alpha = this.alpha - Time.deltaTime * 1.5f;
+			if (this.alpha <= 0f)
 			{
-				this.a = 0f;
+				this.alpha = 0f;
 				this.DestroyThis();
 			}
-			this.thisMeshRender.material.color = new Color(1f, 1f, 1f, this.a);
+			this.thisMeshRender.material.color = new Color(1f, 1f, 1f, this.alpha);
 		}
 		this.Offset();
 		this.ChangeMesh(Vector3.Cross((this.point2.position - this.point1.position).normalized, Vector3.up));

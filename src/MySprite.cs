@@ -57,7 +57,7 @@ public class MySprite : MonoBehaviour {
 			mesh.uv = uv;
 			mesh.normals = normals;
 			mesh.triangles = triangles;
-			transform.localScale = new Vector3((float)inner.width/(float)inner.height * 0.9f,1,0.9f);
+			transform.localScale = new Vector3(inner.width/inner.height * 0.9f,1,0.9f);
 		}
 	}
 

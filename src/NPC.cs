@@ -38,10 +38,10 @@ public class NPC : Enemy
 		
 		// Index 0 is kept for normal foes, so a boss picks a material pair from index 1 up to
 		// Length-1.
-		int count = Random.Range(1 , materialNormal.Length);
+		int materialIndex = Random.Range(1 , materialNormal.Length);
 		
-		damageScript.mat[0] = materialNormal[count];
-		damageScript.mat[1] = materialHit[count];
+		damageScript.mat[0] = materialNormal[materialIndex];
+		damageScript.mat[1] = materialHit[materialIndex];
 		
 		// Runs again so that health is recomputed now that isBoss is set.
 		OnEnable();

@@ -16,7 +16,7 @@ public class RayTest01 : MonoBehaviour
 	{
 		this.thisTrans = base.transform;
 		this.gameCameraTrans = Camera.main.transform;
-		this.layer = (LayerMask)(1 << LayerMask.NameToLayer("Npc_Layer"));
+		this.layer = 1 << LayerMask.NameToLayer("Npc_Layer");
 	}
 
 	private void Update()

@@ -16,7 +16,7 @@ public class RayTest02 : MonoBehaviour
 	{
 		this.thisTrans = base.transform;
 		this.gameCameraTrans = Camera.main.transform;
-		this.layer = (LayerMask)(1 << LayerMask.NameToLayer("Player"));
+		this.layer = 1 << LayerMask.NameToLayer("Player");
 	}
 
 	private void Update()

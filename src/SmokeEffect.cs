@@ -32,10 +32,10 @@ public class SmokeEffect : MonoBehaviour
             // list and its indices then shift.
             if (prefabSmokeEffect && smokeTransfromList[i])
             {
-                GameObject obj = Instantiate(prefabSmokeEffect, smokeTransfromList[i].position, Quaternion.identity) as GameObject;
-                obj.SetActive(false);
-                obj.transform.parent = smokeTransfromList[i];
-                smokeList.Add(obj);
+                GameObject smoke = Instantiate(prefabSmokeEffect, smokeTransfromList[i].position, Quaternion.identity) as GameObject;
+                smoke.SetActive(false);
+                smoke.transform.parent = smokeTransfromList[i];
+                smokeList.Add(smoke);
             }
         }
 

@@ -49,13 +49,13 @@ public class UIViewport : MonoBehaviour
 			// e.g. v0=(100,500), v1=(300,200) on 800x600 gives x 0.125, y 0.333, width 0.25,
 			// height 0.5.
 			Rect rect = new Rect(v0.x / Screen.width, v1.y / Screen.height, (v1.x - v0.x) / Screen.width, (v0.y - v1.y) / Screen.height);
-			float differenceY = fullSize * rect.height;
+			float size = fullSize * rect.height;
 			
 			// Ensure that we don't continuously recalculate the rect;
 			if (rect != mCam.rect) mCam.rect = rect;
 	 
 			// Ensure that we don't continuously recalculate the orthographic size
-			if (mCam.orthographicSize != differenceY) mCam.orthographicSize = differenceY;
+			if (mCam.orthographicSize != size) mCam.orthographicSize = size;
 		}
 	}
 }

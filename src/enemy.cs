@@ -46,7 +46,7 @@ public class Enemy : MonoBehaviour
 		{
 			// Picks entry 0 or 1 (entry 0 when there is only one), because the int overload of
 			// Random.Range excludes its upper bound.
-			GameObject deadlySpecialEffectInstance = (GameObject) NGUITools.AddChild(UIManager.SpecialEffect,deadlySpecialEffect[ Random.Range(0 , Mathf.Min(2, deadlySpecialEffect.Length)) ]); 
+			GameObject deadlySpecialEffectInstance = NGUITools.AddChild(UIManager.SpecialEffect,deadlySpecialEffect[ Random.Range(0 , Mathf.Min(2, deadlySpecialEffect.Length)) ]); 
 			deadlySpecialEffectInstance.GetComponent<SpecialEffect>().createPos = thisTransform.position;
 
 		}
